@@ -1,0 +1,58 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows connection quality as sprites ping_0 to ping_5, where 0 means disconnected and 5 means
+/// under 100 ms.
+/// </summary>
+public class PhotonPingShow : MonoBehaviour {
+	int pingNum = 0;
+	UISprite pingSprite;
+	int pingValue = 1000;
+	// Use this for initialization
+	void Start () {
+		pingSprite = gameObject.GetComponent<UISprite>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		// Samples about once every 64 frames to limit ping queries and sprite updates.
+		if(Time.frameCount % 64 != 0) return;
+		if(!PhotonNetwork.connected)
+		{
+			pingNum = 0;
+		}
+		else
+		{
+			pingValue = PhotonNetwork.GetPing();
+			if(pingValue >= 500)
+			{
+				pingNum = 1;
+			}
+			if(pingValue >= 300 && pingValue < 500)
+			{
+				pingNum = 2;
+			}
+			if(pingValue >= 200 && pingValue < 300)
+			{
+				pingNum = 3;
+			}
+			if(pingValue >= 100 && pingValue < 200)
+			{
+				pingNum = 4;
+			}
+			if(pingValue <100)
+			{
+				pingNum = 5;
+			}
+		}
+		
+		// The sprite is only reassigned when the level changes, so the widget is not redrawn
+		// needlessly.
+		if(pingSprite !=null && pingSprite.spriteName != "ping_" + pingNum.ToString())
+		{
+			pingSprite.spriteName = "ping_" + pingNum.ToString();
+			pingSprite.MarkAsChanged();
+		}
+	}
+}
