@@ -1,0 +1,94 @@
+// Stands in for the Unibill in-app billing plug-in: the catalogue (PurchasableItem) and Unibiller.
+// There is no payment service here, so every purchase is answered unpaid: onPurchaseFailed with the
+// reason, about a second later on the frame loop. Only a test's own call (CompletePurchaseForTest)
+// raises onPurchaseCompleted; no setting, key or start option does.
+using System;
+using UnityEngine;
+
+public class PurchasableItem
+{
+	public string Id { get; private set; }
+	public string name { get; private set; }
+	public string description { get; private set; }
+	public decimal priceInLocalCurrency { get; private set; }
+	public string localizedPriceString { get { return "$" + priceInLocalCurrency.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
+
+	internal PurchasableItem(string id, string name, string description, decimal price)
+	{
+		Id = id;
+		this.name = name;
+		this.description = description;
+		priceInLocalCurrency = price;
+	}
+
+	public override string ToString()
+	{
+		return Id;
+	}
+}
+
+public static class Unibiller
+{
+	/// <summary>Why every purchase here fails.</summary>
+	public const string UnpaidReason = "payment not completed: no billing service on this device";
+
+	static readonly PurchasableItem[] items = {
+		new PurchasableItem("coins.pack1", "Coin pack 1", "A handful of coins", 0.99m),
+		new PurchasableItem("coins.pack2", "Coin pack 2", "A pile of coins", 1.99m),
+		new PurchasableItem("coins.pack3", "Coin pack 3", "A bag of coins", 2.99m),
+		new PurchasableItem("coins.pack4", "Coin pack 4", "A sack of coins", 4.99m),
+		new PurchasableItem("coins.pack5", "Coin pack 5", "A chest of coins", 9.99m),
+		new PurchasableItem("coins.pack6", "Coin pack 6", "A big chest of coins", 19.99m),
+		new PurchasableItem("coins.pack7", "Coin pack 7", "A vault of coins", 49.99m),
+		new PurchasableItem("coins.pack8", "Coin pack 8", "A mountain of coins", 99.99m),
+		new PurchasableItem("theme.christmas", "Christmas pack", "Unlocks the Christmas theme", 1.99m),
+		new PurchasableItem("potions.big", "Big potion pack", "Many sprint potions", 2.99m),
+		new PurchasableItem("potions.small", "Small potion pack", "A few sprint potions", 0.99m),
+		new PurchasableItem("theme.pirate", "Pirate pack", "Unlocks the pirate theme", 1.99m),
+	};
+
+	public static event Action<PurchasableItem> onPurchaseCompleted;
+	/// <summary>(item, reason)</summary>
+	public static event Action<PurchasableItem, string> onPurchaseFailed;
+
+	/// <summary>The catalogue: 8 coin packs, Christmas pack, big and small potion packs, pirate pack.</summary>
+	public static PurchasableItem[] AllPurchasableItems { get { return items; } }
+
+	/// <summary>Starts a purchase; the answer (always unpaid here) comes about a second later.</summary>
+	public static void initiatePurchase(PurchasableItem item, string developerPayload)
+	{
+		Debug.Log("Unibiller: purchase of " + item + " (" + item.localizedPriceString + ") started");
+		GameObject go = new GameObject("UnibillerPurchase");
+		UnityEngine.Object.DontDestroyOnLoad(go);
+		go.AddComponent<UnibillerPurchase>().item = item;
+	}
+
+	internal static void Fail(PurchasableItem item, string reason)
+	{
+		Debug.Log("Unibiller: purchase of " + item + " failed: " + reason);
+		if (onPurchaseFailed != null) onPurchaseFailed(item, reason);
+	}
+
+	/// <summary>FOR TESTS ONLY: completes a purchase of item as paid, raising onPurchaseCompleted.
+	/// The game never calls it.</summary>
+	public static void CompletePurchaseForTest(PurchasableItem item)
+	{
+		Debug.Log("Unibiller: purchase of " + item + " completed (test)");
+		if (onPurchaseCompleted != null) onPurchaseCompleted(item);
+	}
+}
+
+/// <summary>One pending purchase: after a second of frames it is answered unpaid and removed.</summary>
+public class UnibillerPurchase : MonoBehaviour
+{
+	public PurchasableItem item;
+	float waited;
+
+	void Update()
+	{
+		waited += Time.deltaTime;
+		if (waited < 1f) return;
+		Destroy(gameObject);
+		Unibiller.Fail(item, Unibiller.UnpaidReason);
+	}
+}

@@ -1,0 +1,45 @@
+// Stands in for the WebMediator web-view plug-in: it keeps the page, the margins and whether the
+// view is shown, and logs each call. No page is loaded.
+using UnityEngine;
+
+public static class WebMediator
+{
+	public static bool isInstalled { get; private set; }
+	public static string url { get; private set; }
+	public static bool isVisible { get; private set; }
+	/// <summary>Margins around the view: left, top, right, bottom (pixels).</summary>
+	public static readonly int[] margins = new int[4];
+
+	public static void Install()
+	{
+		isInstalled = true;
+		Debug.Log("WebMediator: installed");
+	}
+
+	public static void LoadUrl(string newUrl)
+	{
+		url = newUrl;
+		Debug.Log("WebMediator: load " + newUrl);
+	}
+
+	public static void SetMargin(int left, int top, int right, int bottom)
+	{
+		margins[0] = left;
+		margins[1] = top;
+		margins[2] = right;
+		margins[3] = bottom;
+		Debug.Log("WebMediator: margins " + left + " " + top + " " + right + " " + bottom);
+	}
+
+	public static void Show()
+	{
+		isVisible = true;
+		Debug.Log("WebMediator: shown (" + url + ")");
+	}
+
+	public static void Hide()
+	{
+		isVisible = false;
+		Debug.Log("WebMediator: hidden");
+	}
+}
