@@ -27,6 +27,12 @@ public class MainMenuDirector : MonoBehaviour
 			
 			mInstance.TermsPopPanel.SetActive(true);
 		}
+		// Otherwise the rating pop-up until rated or "never remind", then the recommend pop-up until its download.
+		else if(!UserDataController.HasRatedInAppstore() || !UserDataController.HasDownloadedRecommend())
+		{
+			mInstance.MainMenuPanel.SetActive(false);
+			(UserDataController.HasRatedInAppstore() ? mInstance.RecommendPopPanel : mInstance.RatingPopPanel).SetActive(true);
+		}
 	}
 	
 	/// <summary>
