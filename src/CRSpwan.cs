@@ -29,7 +29,7 @@ public class CRSpwan : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (CRGame.mInstance.m_Gamestate == CRGamestate.Running)
+        if (CRGame.mInstance.m_Gamestate == CRGameState.InGame)
         {
             
         }

@@ -42,7 +42,7 @@ public class CRSpwanProp : MonoBehaviour
 	{
 		// Only the host spawns props, once per instance, and only if more than 15 seconds of the
 		// round remain when first checked.
-		if (m_CRPlayer.m_Playertype == CRPlayerType.Master && !bGenProp && (CRMultiplayerManager.mInstance.mGameRoundTimeRest - 15.0f) > 0) {
+		if (CRMultiplayerManager.mInstance.myPlayerInfo.mServerOrClient == CRServerOrClient.Server && !bGenProp && (CRMultiplayerManager.mInstance.mGameRoundTimeRest - 15.0f) > 0) {
 			
 						// Set before spawning so that a throw part-way through does not spawn the
 						// batch again.

@@ -31,13 +31,13 @@ public class CRTimer : MonoBehaviour {
 	{
 		// Only the host spawns bombs and valves; the creation event carries them to the other
 		// clients.
-		if (CRPlayer.mInstance.m_Playertype == CRPlayerType.Master) {
+		if (CRMultiplayerManager.mInstance.myPlayerInfo.mServerOrClient == CRServerOrClient.Server) {
 			CRSpwanProp.mInstance.GenBombProp ();
 				}
 	}
 	void GenRandomValveProp()
 	{
-		if (CRPlayer.mInstance.m_Playertype == CRPlayerType.Master) {
+		if (CRMultiplayerManager.mInstance.myPlayerInfo.mServerOrClient == CRServerOrClient.Server) {
 			CRSpwanProp.mInstance.GenValveProp ();
 				}
 	}

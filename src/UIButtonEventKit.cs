@@ -99,8 +99,6 @@ public class UIButtonEventKit : MonoBehaviour {
 			Application.LoadLevel("LocalMultiplayerSelect");
 			break;
 		case ButtonName.CRWorldwideMultiplayer:
-			// Scene name case differs from GotoHall's "MultiPlayerSelect"; scene names must match
-			// the build settings exactly.
 			Application.LoadLevel("MultiplayerSelect");
 			break;			
 		case ButtonName.Pause:
@@ -265,7 +263,7 @@ public class UIButtonEventKit : MonoBehaviour {
 			break;	
 
 		case ButtonName.GotoHall:
-			Application.LoadLevel("MultiPlayerSelect");
+			Application.LoadLevel("MultiplayerSelect");
 			break;	
 		case ButtonName.PushChatText:
 			// isShowChatText is flipped here and the button icon swapped to match, so the flag and

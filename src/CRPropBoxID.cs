@@ -1,0 +1,38 @@
+/// <summary>
+/// Set in the scene on each prop box; boxes 16 to 23 swap their meshes when opened.
+/// </summary>
+public enum CRPropBoxID
+{
+	PropBox0,
+	PropBox1,
+	PropBox2,
+	PropBox3,
+	PropBox4,
+	PropBox5,
+	PropBox6,
+	PropBox7,
+	PropBox8,
+	PropBox9,
+	PropBox10,
+	PropBox11,
+	PropBox12,
+	PropBox13,
+	PropBox14,
+	PropBox15,
+	PropBox16,
+	PropBox17,
+	PropBox18,
+	PropBox19,
+	PropBox20,
+	PropBox21,
+	PropBox22,
+	PropBox23,
+	PropBox24,
+	PropBox25,
+	PropBox26,
+	PropBox27,
+	PropBox28,
+	PropBox29,
+	PropBox30,
+	PropBox31,
+}

@@ -1,0 +1,36 @@
+/// <summary>
+/// Set in the scene on each valve; the sync events name a valve by it.
+/// </summary>
+public enum CRValveID
+{
+	Valve0,
+	Valve1,
+	Valve2,
+	Valve3,
+	Valve4,
+	Valve5,
+	Valve6,
+	Valve7,
+	Valve8,
+	Valve9,
+	Valve10,
+	Valve11,
+	Valve12,
+	Valve13,
+	Valve14,
+	Valve15,
+	Valve16,
+	Valve17,
+	Valve18,
+	Valve19,
+	Valve20,
+	Valve21,
+	Valve22,
+	Valve23,
+	Valve24,
+	Valve25,
+	Valve26,
+	Valve27,
+	Valve28,
+	Valve29,
+}
