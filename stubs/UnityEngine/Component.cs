@@ -1,0 +1,137 @@
+// Stand-in for Unity 4's Component, Behaviour and MonoBehaviour (life cycle, Invoke, coroutines) and yield instructions.
+using System;
+using System.Collections;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		internal GameObject mGameObject;
+
+		public GameObject gameObject { get { return mGameObject; } }
+		public Transform transform { get { return mGameObject.transform; } }
+		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
+		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
+
+		public bool CompareTag(string tag) { return mGameObject.tag == tag; }
+		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
+		public T[] GetComponents<T>() where T : Component { return mGameObject.GetComponents<T>(); }
+		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return mGameObject.GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
+
+		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
+		public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
+
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+
+		/// <summary>Fixes up engine state after Instantiate copied the fields.</summary>
+		internal virtual void OnCloned() { }
+	}
+
+	public class Behaviour : Component
+	{
+		bool mEnabled = true;
+
+		public bool enabled
+		{
+			get { return mEnabled; }
+			set
+			{
+				if (mEnabled == value) return;
+				mEnabled = value;
+				var mb = this as MonoBehaviour;
+				if (mb != null && mb.mAwoken && mGameObject.activeInHierarchy) mb.EnabledChanged();
+			}
+		}
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool mAwoken, mStarted, mEnabledCalled;
+
+		/// <summary>Awake once, then OnEnable if enabled (the object has just become active in the hierarchy).</summary>
+		internal void Wake()
+		{
+			if (Engine.sBuilding) return;
+			if (!mAwoken)
+			{
+				mAwoken = true;
+				Engine.CallMessage(this, "Awake");
+				if (mDestroyed || !mGameObject.activeInHierarchy) return;
+			}
+			if (enabled && !mEnabledCalled) { mEnabledCalled = true; Engine.CallMessage(this, "OnEnable"); }
+		}
+
+		internal void EnabledChanged()
+		{
+			if (enabled && !mEnabledCalled) { mEnabledCalled = true; Engine.CallMessage(this, "OnEnable"); }
+			else if (!enabled && mEnabledCalled) { mEnabledCalled = false; Engine.CallMessage(this, "OnDisable"); }
+		}
+
+		public static void print(object message) { Debug.Log(message); }
+
+		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Engine.sInvokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.sTime + time, rate = repeatRate });
+		}
+
+		public void CancelInvoke() { Engine.sInvokes.RemoveAll(i => i.owner == (object)this); }
+
+		public void CancelInvoke(string methodName) { Engine.sInvokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
+
+		public bool IsInvoking(string methodName) { return Engine.sInvokes.Exists(i => i.owner == (object)this && i.method == methodName); }
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+		/// <summary>Starts the IEnumerator method of that name (any access), with 0 or 1 argument.</summary>
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+			if (m == null) m = Engine.FindMethod(GetType(), methodName, 1 - (value != null ? 1 : 0));
+			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
+			return Engine.StartCoroutine(this, routine, methodName);
+		}
+
+		public void StopCoroutine(string methodName) { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this && c.method == methodName) c.done = true; }); }
+
+		public void StopAllCoroutines() { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; }); }
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float mSeconds;
+		public WaitForSeconds(float seconds) { mSeconds = seconds; }
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour owner;
+		internal string method;
+		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
+		internal double resumeAt;
+		internal Coroutine waitFor;
+		internal int frame;
+		internal bool done;
+	}
+}
