@@ -67,7 +67,8 @@ public class UIStoreFrontSprite : MonoBehaviour {
 		
 		// The price depends on the current level. From 1 to 2: AK 2000, M4 1500, Rifle 1000,
 		// Deagle 500. From 2 to 3: AK 15000, M4 8000, Rifle 5000, Deagle 3000. At level 3 or above
-		// nothing is charged or saved.
+		// nothing is charged or saved; a level is saved only when its price was paid.
+		int coins = UserDataKit.GetCoins();
 		if(UserDataKit.GetWeaponLevel(wType) == 1)
 		{
 			switch(wType)
@@ -87,7 +88,7 @@ public class UIStoreFrontSprite : MonoBehaviour {
 			default:
 				break;
 			}
-			UserDataKit.SetWeaponLevel(wType, 2);
+			if(UserDataKit.GetCoins() < coins) UserDataKit.SetWeaponLevel(wType, 2);
 		}
 		else if(UserDataKit.GetWeaponLevel(wType) == 2)
 		{
@@ -108,7 +109,7 @@ public class UIStoreFrontSprite : MonoBehaviour {
 			default:
 				break;
 			}
-			UserDataKit.SetWeaponLevel(wType, 3);
+			if(UserDataKit.GetCoins() < coins) UserDataKit.SetWeaponLevel(wType, 3);
 		}
 		
 		// Redraws the slots so the new level shows at once.
