@@ -259,16 +259,18 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 	}
 
 	/// <summary>
-	/// The lobby's refresh button: a local game leaves its room and joins it again (OnLeftRoom); a
-	/// worldwide game asks every player to send his info again.
+	/// The lobby's refresh button: a local game leaves its room and joins it again (OnLeftRoom), or
+	/// tries to join when out of it; a worldwide game asks every player to send his info again.
 	/// </summary>
 	public void Refresh()
 	{
-		if (PhotonNetwork.room == null)
+		if (mIsLocalGame && PhotonNetwork.room == null)
 		{
-			return;
+			// Out of the room (it was full, say): try again.
+			mJoinTries = 0;
+			JoinLocalRoom();
 		}
-		if (mIsLocalGame)
+		else if (mIsLocalGame)
 		{
 			PhotonNetwork.LeaveRoom();
 		}
