@@ -54,7 +54,8 @@ public class CRUIEventInteract : MonoBehaviour {
 
 	void OnBomb()
 	{
-
+		// The bomb button plants (robber) or defuses (cop) while in the bomb region.
+		if (CRPlayer.mInstance.m_BombRegion) CRPlayer.mInstance.HandleBomb(CRPropType.PropBomb);
 	}
 
 	void OnFire()
