@@ -14,15 +14,12 @@ namespace UnityEngine
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
 		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 
-		public bool CompareTag(string tag) { return mGameObject.tag == tag; }
 		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : Component { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return mGameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
@@ -78,8 +75,6 @@ namespace UnityEngine
 			else if (!enabled && mEnabledCalled) { mEnabledCalled = false; Engine.CallMessage(this, "OnDisable"); }
 		}
 
-		public static void print(object message) { Debug.Log(message); }
-
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
@@ -88,10 +83,6 @@ namespace UnityEngine
 		}
 
 		public void CancelInvoke() { Engine.sInvokes.RemoveAll(i => i.owner == (object)this); }
-
-		public void CancelInvoke(string methodName) { Engine.sInvokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-
-		public bool IsInvoking(string methodName) { return Engine.sInvokes.Exists(i => i.owner == (object)this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
@@ -110,8 +101,6 @@ namespace UnityEngine
 			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
 			return Engine.StartCoroutine(this, routine, methodName);
 		}
-
-		public void StopCoroutine(string methodName) { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this && c.method == methodName) c.done = true; }); }
 
 		public void StopAllCoroutines() { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; }); }
 	}

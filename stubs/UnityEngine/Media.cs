@@ -48,11 +48,6 @@ namespace UnityEngine
 			mPixels = new Color[width * height];
 		}
 
-		public Color GetPixel(int x, int y) { return mPixels[Mathf.Clamp(y, 0, mHeight - 1) * mWidth + Mathf.Clamp(x, 0, mWidth - 1)]; }
-		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < mWidth && y < mHeight) mPixels[y * mWidth + x] = color; }
-		public Color[] GetPixels() { return (Color[])mPixels.Clone(); }
-		public void Apply() { }
-
 		/// <summary>The pixels as an 8-bit RGBA PNG file (row 0 of the texture is the bottom of the image).</summary>
 		public byte[] EncodeToPNG()
 		{
@@ -133,7 +128,6 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
 
@@ -182,7 +176,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Clips by name; a played clip runs for its length (scaled by its speed), then stops.</summary>
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		public AnimationClip clip;
 		List<AnimationState> mStates = new List<AnimationState>();
@@ -197,20 +191,10 @@ namespace UnityEngine
 			if (this.clip == null) this.clip = clip;
 		}
 
-		public IEnumerator GetEnumerator() { return mStates.ToArray().GetEnumerator(); }
-
-		public bool isPlaying { get { return mStates.Exists(s => s.enabled); } }
-
 		public bool IsPlaying(string name)
 		{
 			AnimationState s = this[name];
 			return s != null && s.enabled;
-		}
-
-		public bool Play()
-		{
-			AnimationState s = clip == null ? null : mStates.Find(x => x.clip == clip);
-			return s != null && Play(s.name);
 		}
 
 		/// <summary>Starts the clip from its beginning and stops the others.</summary>
@@ -227,8 +211,6 @@ namespace UnityEngine
 		/// <summary>Switches to the clip (the fade itself is not modelled).</summary>
 		public void CrossFade(string animation) { if (!IsPlaying(animation)) Play(animation); }
 		public void CrossFade(string animation, float fadeLength) { CrossFade(animation); }
-
-		public void Stop() { foreach (AnimationState s in mStates) { s.enabled = false; s.time = 0f; } }
 
 		internal void Tick(float dt)
 		{
@@ -252,9 +234,7 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
 		public bool loop;
-		public bool mute;
 		double mEnd = double.NegativeInfinity, mOneShotEnd = double.NegativeInfinity;
 		bool mLooping;
 
@@ -272,12 +252,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip != null) mOneShotEnd = Math.Max(mOneShotEnd, Engine.sTime + clip.length);
-		}
-
-		public void Stop()
-		{
-			mLooping = false;
-			mEnd = mOneShotEnd = double.NegativeInfinity;
 		}
 	}
 

@@ -65,12 +65,6 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		public static Object Instantiate(Object original)
 		{
 			GameObject src = Owner(original);

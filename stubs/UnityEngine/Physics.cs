@@ -27,23 +27,6 @@ namespace UnityEngine
 			public Vector3 min, max;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			RaycastHit hit;
-			return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(origin, direction, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
@@ -287,7 +270,6 @@ namespace UnityEngine
 
 		public Vector3 velocity { get { return mVelocity; } }
 		public bool isGrounded { get { return mGrounded; } }
-		public CollisionFlags collisionFlags { get { return mFlags; } }
 
 		internal override bool LocalBox(out Vector3 c, out Vector3 half)
 		{
