@@ -26,7 +26,7 @@ public class CRProp : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only the server adds the item to the inventory. Every peer marks the prop as taken and
+	/// The player who walks over the prop adds the item to his inventory, marks the prop as taken and
 	/// raises the destroy event. The state check stops a second trigger from counting the same prop
 	/// twice.
 	/// </summary>
@@ -37,12 +37,9 @@ public class CRProp : MonoBehaviour
 			this.m_Propstate = CRPropState.PropInPlayer;
 			int proptype = (int)m_Proptype;
 
-			if (CRMultiplayerManager.mInstance.myPlayerInfo.mServerOrClient == CRServerOrClient.Server)
+			if (proptype < 100)
 			{
-				if (proptype < 100)
-				{
-					other.gameObject.GetComponent<CRPlayer>().m_STProps[proptype].PropNum++;
-				}
+				other.gameObject.GetComponent<CRPlayer>().m_STProps[proptype].PropNum++;
 			}
 			
 			CRSynEvent.mInstance.GenPropDestroyEvent(this);
