@@ -168,6 +168,11 @@ public static class HostCommands
 			GameObject go = Resolve(string.Join(" ", args, 0, n));
 			if (go != null && go.GetComponent<UIInput>() != null)
 			{
+				if (!go.activeInHierarchy)
+				{
+					Print("type: " + PathOf(go.transform) + " is inactive");
+					return;
+				}
 				go.GetComponent<UIInput>().text = string.Join(" ", args, n, args.Length - n);
 				Frames(FramesAfterCommand);
 				return;
@@ -215,6 +220,10 @@ public static class HostCommands
 		if (slider != null)
 		{
 			s.Append(" slider=" + slider.sliderValue.ToString("0.00"));
+		}
+		if (label == null && sprite == null && texture == null && input == null && slider == null)
+		{
+			s.Append(" at " + go.transform.position + " turned " + go.transform.eulerAngles);
 		}
 		Print(s.ToString());
 	}

@@ -616,6 +616,12 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 				ParseVector3(fields[4]), ParseQuaternion(fields[5])) as GameObject;
 			avatar.name = "RemotePlayer" + id;
 			avatar.tag = tag;
+			// The lobby's team change label (UIWWTeamChangeLabel blanks it again) tells who took which team.
+			GameObject teamLabel = GameObject.Find("Label(TeamChange)");
+			if (teamLabel != null)
+			{
+				teamLabel.GetComponent<UILabel>().text = fields[1] + " joins the " + (team == CRTeamType.Cop ? "cops" : "robbers") + "!";
+			}
 			mAvatars[id] = avatar;
 			CRPlayerInfo newInfo = avatar.GetComponent<CRPlayerInfo>();
 			if (newInfo == null)

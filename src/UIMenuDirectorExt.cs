@@ -9,7 +9,8 @@ using UnityEngine;
 /// TipsOK), chatPanel (the level's chat window) and chatInput (its typed text, SendMsg),
 /// winPanel and losePanel (the round's result panels: CRRestart, Quit), diePanel (the local robber
 /// was killed: Respawn), topBar and bottomBar (the level's top and bottom button bars: TopUp,
-/// TopDown, BottomUp, BottomDown). A panel the scene leaves unset is skipped.
+/// TopDown, BottomUp, BottomDown), propButtons (the level's prop buttons, each with a "Label" and a
+/// "Sprite" child, showing CRPlayer's m_Propslist). A panel the scene leaves unset is skipped.
 /// </summary>
 public class UIMenuDirectorExt : MonoBehaviour {
 	public static UIMenuDirectorExt mInstance;
@@ -24,6 +25,7 @@ public class UIMenuDirectorExt : MonoBehaviour {
 	public GameObject diePanel;
 	public GameObject topBar;
 	public GameObject bottomBar;
+	public GameObject[] propButtons;
 
 	/// <summary>
 	/// The store's coin page can only be opened after UIStoreDirector.Start has found its page
@@ -59,6 +61,16 @@ public class UIMenuDirectorExt : MonoBehaviour {
 		{
 			isCoinPagePending = false;
 			UIStoreDirector.mInstance.CoinPageBtnPressed();
+		}
+		// The prop buttons show the props the player holds (icon and count); a slot with no prop is blank.
+		if(propButtons != null && CRPlayer.mInstance != null && CRPlayer.mInstance.m_Propslist != null)
+		{
+			for(int i = 0; i < propButtons.Length; i++)
+			{
+				bool held = i < CRPlayer.mInstance.m_Propslist.Count;
+				propButtons[i].transform.Find("Sprite").GetComponent<UISprite>().spriteName = held ? CRPlayer.mInstance.m_Propslist[i].PropIconName : "";
+				propButtons[i].transform.Find("Label").GetComponent<UILabel>().text = held ? CRPlayer.mInstance.m_Propslist[i].PropNum.ToString() : "";
+			}
 		}
 	}
 

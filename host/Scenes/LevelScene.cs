@@ -79,6 +79,8 @@ public static class LevelScene
 			ladder.AddComponent<CRProp>().m_Proptype = CRPropType.PropLadder;
 			Mesh(ladder, false);
 			ladder.AddComponent<CRLadder>().m_LadderID = (CRLadderID)i;
+			// The wall the ladder leans on: it stops the climber going on, and its top is where he gets.
+			Box(At(Make("Skookum-house1/LadderWall" + i), -10f + i * 3f, 1.5f, -5.5f), new Vector3(2f, 3f, 0.6f), false, 0);
 
 			GameObject box = At(Make("PropBoxs/PropBox" + (i + 1)), i * 2f, 1f, -8f);
 			PropBox(box, i);
@@ -212,7 +214,7 @@ public static class LevelScene
 		CRPlayer crPlayer = player.AddComponent<CRPlayer>();
 		crPlayer.RobberCopDieVoice = Clip("DieVoice");
 		crPlayer.BeAttackedAudio = Clip("BeAttacked");
-		player.AddComponent<CRJoyStickController>();
+		player.AddComponent<CRJoyStickController>().climbSpeed = 0.1f;
 		player.AddComponent<CRLadderPlayer>();
 		player.AddComponent<CRThemeWeaponSelect>();
 		CRWeaponPickUp pickUp = player.AddComponent<CRWeaponPickUp>();
@@ -281,9 +283,11 @@ public static class LevelScene
 		Button(bottom + "/Button(Use)", UIButtonEventKit.ButtonName.RightTap);
 		Button(bottom + "/Button(Aim)", UIButtonEventKit.ButtonName.Aim);
 		Button(bottom + "/Button(AddBullet)", UIButtonEventKit.ButtonName.AddBullet);
+		UIMenuDirectorExt ext = ui.GetComponent<UIMenuDirectorExt>();
+		ext.propButtons = new GameObject[5];
 		for (int i = 1; i <= 5; i++)
 		{
-			Button(bottom + "/Button(Prop" + i + ")", UIButtonEventKit.ButtonName.Prop);
+			ext.propButtons[i - 1] = Button(bottom + "/Button(Prop" + i + ")", UIButtonEventKit.ButtonName.Prop);
 			Label(bottom + "/Button(Prop" + i + ")/Label", "");
 			Sprite(bottom + "/Button(Prop" + i + ")/Sprite", "");
 		}
@@ -344,7 +348,7 @@ public static class LevelScene
 
 		UIMenuDirector menu = ui.GetComponent<UIMenuDirector>();
 		menu.chatTextLabel = Label("UIRoot/Label(ChatText)", "");
-		UIMenuDirectorExt ext = ui.GetComponent<UIMenuDirectorExt>();
+		ext = ui.GetComponent<UIMenuDirectorExt>();
 		ext.topBar = Make(top);
 		ext.bottomBar = Make(bottom);
 		ext.chatPanel = Hide(Make(chat));
