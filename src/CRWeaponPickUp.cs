@@ -521,7 +521,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 			                }
 			            }
 		            }
-                else if ((hit.collider.gameObject.layer) == 20 && CRPlayer.mInstance.m_Playertype == CRPlayerType.PlayerRobber2)
+                else if ((hit.collider.gameObject.layer) == 20 && CRPlayer.mInstance.m_Playertype == CRPlayerType.PlayerCop)
                 {
                     CRPlayer.mInstance.HandleBomb(CRPropType.PropBomb);
                 }
