@@ -37,6 +37,8 @@ public class UIMenuDirectorExt : MonoBehaviour {
 	private static bool isCoinPagePending = false;
 	// The view's field of view before aiming; 0 while not aiming.
 	private float aimFov = 0.0f;
+	// The bomb count the bomb button last showed.
+	private int shownBombNum = 0;
 
 	private const string storeSceneName = "Store";
 
@@ -70,6 +72,13 @@ public class UIMenuDirectorExt : MonoBehaviour {
 				bool held = i < CRPlayer.mInstance.m_Propslist.Count;
 				propButtons[i].transform.Find("Sprite").GetComponent<UISprite>().spriteName = held ? CRPlayer.mInstance.m_Propslist[i].PropIconName : "";
 				propButtons[i].transform.Find("Label").GetComponent<UILabel>().text = held ? CRPlayer.mInstance.m_Propslist[i].PropNum.ToString() : "";
+			}
+			// The bomb button shows while the player holds bombs (UICRSceneDirector.UpdateBombNum).
+			int bombs = CRPlayer.mInstance.m_STProps[(int)CRPropType.PropBomb].PropNum;
+			if(bombs != shownBombNum && UICRSceneDirector.mInstance != null)
+			{
+				shownBombNum = bombs;
+				UICRSceneDirector.mInstance.UpdateBombNum(bombs);
 			}
 		}
 	}

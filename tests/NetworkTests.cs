@@ -289,6 +289,35 @@ public class NetworkTests : GameTest
 	}
 
 	[Fact]
+	public void CopUsingTheArmedBombDefusesItForEveryone()
+	{
+		Join();
+		Click(Lobby + "Button(Cop)");
+		bob.RaiseEvent(CRSynEvent.EV_BOMB, "True");
+		Assert.True(RunUntil(() => M.myGameInfo.BombOne));
+		MoveTo(30f, -13.2f);
+		Use();
+		Assert.False(M.myGameInfo.BombOne);
+		Assert.NotNull(Heard(CRSynEvent.EV_BOMB, "|False|"));
+	}
+
+	[Fact]
+	public void BombButtonShowsWhileHoldingBombsAndPlantsInTheBombRegion()
+	{
+		Join();
+		Click(Lobby + "Button(Robber)");
+		Assert.False(Active(Bottom + "Button(Bomb)"));
+		MoveTo(30f, -14f);
+		Pick(CRPropType.PropBomb, "bomb");
+		Assert.True(RunUntil(() => Active(Bottom + "Button(Bomb)")));
+		Click(Bottom + "Button(Bomb)");
+		Assert.True(M.myGameInfo.BombOne);
+		Assert.NotNull(Heard(CRSynEvent.EV_BOMB, "|True|"));
+		Engine.Step();
+		Assert.False(Active(Bottom + "Button(Bomb)"));
+	}
+
+	[Fact]
 	public void ThrowingTheHeldBowDropsItForEveryone()
 	{
 		Join();
