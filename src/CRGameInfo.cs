@@ -241,7 +241,7 @@ public class CRGameInfo : MonoBehaviour {
 		string[] arrDL = recvDL.Split('_');
 		string[] arrPB = recvPB.Split('_');
 		string[] arrDR = recvDR.Split('_');
-		string[] arrPROP = recvPR.Split('_');
+		string[] arrPROP = recvPR == string.Empty ? new string[0] : recvPR.Split('_');
 
 		int i = 0;
 		foreach (CRValve value in staticValves) {
@@ -279,9 +279,7 @@ public class CRGameInfo : MonoBehaviour {
 		}
 
 		List<int> tempList = new List<int>();
-		// Removes every local prop whose dynamic index is missing from the received list. An empty
-		// prop section splits into one empty string, and int.Parse on it throws whenever props is
-		// not empty.
+		// Removes every local prop whose dynamic index is missing from the received list.
 		for(int j = 0;j < props.Count;j ++)
 		{
 			bool canSave = true;

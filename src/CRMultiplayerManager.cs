@@ -563,31 +563,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 		mHasState = true;
 		mEDoorOpenOrClose = door;
 		mGameRoundTimeRest = float.Parse(state[1], CultureInfo.InvariantCulture);
-		string[] sections = state[0].Split('@');
-		if (sections[5] == string.Empty)
-		{
-			// The Server has no props: none stay here either.
-			foreach (CRProp prop in myGameInfo.props)
-			{
-				Destroy(prop.gameObject);
-			}
-			myGameInfo.props.Clear();
-		}
-		try
-		{
-			myGameInfo.ParseStringToGameInfo(state[0]);
-		}
-		catch (System.IndexOutOfRangeException)
-		{
-			// ParseStringToGameInfo cannot read an empty prop list: it stops there, after the
-			// valves, ladders, boxes and doors, so the last two sections are applied here.
-			if (sections[5] != string.Empty)
-			{
-				throw;
-			}
-			myGameInfo.PropDynamicIndexCount = int.Parse(sections[6]);
-			myGameInfo.BombOne = sections[7] == "True";
-		}
+		myGameInfo.ParseStringToGameInfo(state[0]);
 	}
 
 	/// <summary>

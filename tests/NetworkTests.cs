@@ -392,6 +392,13 @@ public class NetworkTests : GameTest
 		Assert.Equal(40, Assert.Single(M.myGameInfo.props).m_DynamicIndex);
 		Assert.Equal(100f, M.mGameRoundTimeRest);
 		Assert.True(RunUntil(() => Obj("Bomb/TNT").renderer.enabled));
+		s[5] = "";
+		s[6] = "42";
+		s[7] = "False";
+		bob.RaiseEvent(CRMultiplayerManager.EV_GAME_STATE, new[] { string.Join("@", s), "90", "-1" });
+		Assert.True(RunUntil(() => !M.myGameInfo.BombOne));
+		Assert.Empty(M.myGameInfo.props);
+		Assert.Equal(42, M.myGameInfo.PropDynamicIndexCount);
 	}
 
 	[Fact]
