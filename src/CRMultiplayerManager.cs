@@ -151,9 +151,6 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 			mSentResults.Clear();
 			mGameRoundTimeRest = UserDataController.GetRoundTimeSetting() * 60f;
 			mIsSyn = true;
-			myPlayerInfo.mConnnectStatus = CRConnectStatus.ConnectedToServer;
-			myPlayerInfo.mWinOrLose = -1;
-			myPlayerInfo.mGameOverAnimationtType = CRGameOverAnimationType.GameOverNone;
 		}
 		foreach (int id in new List<int>(mRemoteInfos.Keys))
 		{
@@ -650,7 +647,8 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 	{
 		return new string[] {
 			p.mId, p.mNickName, p.mHp.ToString(), ((int)p.mStatus).ToString(),
-			p.mPosition.ToString(), p.mBodyRotation.ToString(),
+			Exact(p.mPosition.x, p.mPosition.y, p.mPosition.z),
+			Exact(p.mBodyRotation.x, p.mBodyRotation.y, p.mBodyRotation.z, p.mBodyRotation.w),
 			((int)p.mActionStatus).ToString(), ((int)p.mWeaponType).ToString(),
 			((int)p.mTeam).ToString(), ((int)p.mThemeType).ToString(), p.mSkinName,
 			p.mCaptainReady.ToString(), p.mPilotReady.ToString(),
@@ -677,6 +675,20 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 		p.mWinOrLose = int.Parse(f[14]);
 		p.mServerOrClient = (CRServerOrClient)int.Parse(f[15]);
 		p.mGameOverAnimationtType = (CRGameOverAnimationType)int.Parse(f[16]);
+	}
+
+	/// <summary>
+	/// "(x, y, z)" as ToString prints it, but with every digit: ToString's one decimal would make
+	/// avatars jump in steps and turn wrong.
+	/// </summary>
+	static string Exact(params float[] values)
+	{
+		string[] parts = new string[values.Length];
+		for (int i = 0; i < values.Length; i++)
+		{
+			parts[i] = values[i].ToString("R", CultureInfo.InvariantCulture);
+		}
+		return "(" + string.Join(", ", parts) + ")";
 	}
 
 	/// <summary>

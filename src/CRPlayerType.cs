@@ -6,6 +6,5 @@ public enum CRPlayerType
 {
 	PlayerCop,
 	PlayerRobber,
-	PlayerRobber2,
 	Master,
 }

@@ -44,10 +44,6 @@ public class CRSynEvent : MonoBehaviour
 	/// </summary>
 	public void GenPropCreateEvent(CRProp prop)
 	{
-		if (prop == null)
-		{
-			return;
-		}
 		CRGameInfo info = CRGameInfo.mInstance;
 		prop.m_DynamicIndex = info.PropDynamicIndexCount++;
 		info.props.Add(prop);

@@ -27,7 +27,7 @@ public class MainMenuDirector : MonoBehaviour
 			
 			mInstance.TermsPopPanel.SetActive(true);
 		}
-		// Otherwise the rating pop-up until rated or "never remind", then the recommend pop-up until its download.
+		// Else the rating pop-up until rated or "never remind", then the recommend one until downloaded.
 		else if(!UserDataController.HasRatedInAppstore() || !UserDataController.HasDownloadedRecommend())
 		{
 			mInstance.MainMenuPanel.SetActive(false);

@@ -261,20 +261,11 @@ public class UIMenuDirectorExt : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Leaves the room and the network, and removes the manager (which outlives level loads) so
-	/// the menu starts clean.
+	/// Back to the main menu; loading another level makes CRMultiplayerManager leave the room and go.
 	/// </summary>
 	public void QuitBtnPressed()
 	{
 		SetPaused(false);
-		if(CRMultiplayerManager.mInstance != null)
-		{
-			Destroy(CRMultiplayerManager.mInstance.gameObject);
-		}
-		if(PhotonNetwork.connected)
-		{
-			PhotonNetwork.Disconnect();
-		}
 		Application.LoadLevel("MainMenu");
 	}
 

@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public class UIStoreBtnEvent : MonoBehaviour {
 
-	public enum ButtonName {
+	public enum ButtonName
+	{
 		Nil,
 		Item1,
 		Item2,

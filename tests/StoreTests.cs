@@ -184,9 +184,11 @@ public class StoreTests : GameTest
 	[Fact]
 	public void BoughtThemePacksDisableBuyButtonsAndCanBeEquipped()
 	{
+		LoadStore(0);
 		Unibiller.CompletePurchaseForTest(Unibiller.AllPurchasableItems[8]);
 		Unibiller.CompletePurchaseForTest(Unibiller.AllPurchasableItems[11]);
-		LoadStore(0);
+		Load("Store");
+		Engine.Step();
 		Click(Root + "/Image Button(CoinPage)");
 		Assert.False(Enabled(Coins + "/Button(ChristmasPack)"));
 		Assert.False(Enabled(Coins + "/Button(PiratePack)"));
