@@ -12,8 +12,9 @@ using UnityEngine;
 /// FramesAfterCommand frames that follow every other command that acts on the game (none run while
 /// the host waits for a line).
 ///
-/// Paths name objects from the root, "UIRoot/Panel(Lobby)/Button(Start)"; a bare name that is unique
-/// among active objects works too; "Name#2" is the second of siblings sharing a name (list prints it).
+/// Paths name objects from the root, "UIRoot/Panel(Lobby)/Button(Start)"; a bare name works too and
+/// takes the first active object of that name (GameObject.Find); "Name#2" is the second of siblings
+/// sharing a name (list prints it).
 /// </summary>
 public static class HostCommands
 {
@@ -277,7 +278,7 @@ public static class HostCommands
 
 	/// <summary>An active object by GameObject.Find, else the path walked from the roots (inactive objects
 	/// too), where "Name#k" picks the k-th sibling of that name.</summary>
-	public static GameObject Resolve(string path)
+	static GameObject Resolve(string path)
 	{
 		if (path.Length == 0)
 		{
@@ -323,7 +324,7 @@ public static class HostCommands
 	}
 
 	/// <summary>The object's path from its root, with "#k" where siblings share its name.</summary>
-	public static string PathOf(Transform t)
+	static string PathOf(Transform t)
 	{
 		var siblings = new List<Transform>();
 		if (t.parent != null)

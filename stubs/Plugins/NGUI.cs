@@ -3,16 +3,15 @@
 // message and text input that the scripts use. Nothing is drawn; widgets keep what they would show.
 using UnityEngine;
 
-/// <summary>Base of the drawn widgets: color, alpha, and a count of redraw requests.</summary>
+/// <summary>Base of the drawn widgets: color and alpha.</summary>
 public class UIWidget : MonoBehaviour
 {
 	Color mColor = Color.white;
-	int mChanges;
 
 	public Color color
 	{
 		get { return mColor; }
-		set { if (!mColor.Equals(value)) { mColor = value; MarkAsChanged(); } }
+		set { mColor = value; }
 	}
 
 	public float alpha
@@ -21,12 +20,10 @@ public class UIWidget : MonoBehaviour
 		set { Color c = mColor; c.a = Mathf.Clamp01(value); color = c; }
 	}
 
-	/// <summary>Redraws asked for so far (NGUI rebuilds the widget's geometry on the next draw).</summary>
-	public int changeCount { get { return mChanges; } }
-
+	/// <summary>NGUI rebuilds the widget's geometry on the next draw; nothing is drawn here, so there is
+	/// nothing to rebuild: the widget's fields already hold what it shows.</summary>
 	public void MarkAsChanged()
 	{
-		mChanges++;
 	}
 }
 
@@ -37,7 +34,7 @@ public class UILabel : UIWidget
 	public string text
 	{
 		get { return mText; }
-		set { string v = value ?? ""; if (mText != v) { mText = v; MarkAsChanged(); } }
+		set { mText = value ?? ""; }
 	}
 }
 
@@ -49,14 +46,14 @@ public class UISprite : UIWidget
 	public string spriteName
 	{
 		get { return mSpriteName; }
-		set { if (mSpriteName != value) { mSpriteName = value; MarkAsChanged(); } }
+		set { mSpriteName = value; }
 	}
 
 	/// <summary>Shown part of a filled sprite, 0 to 1.</summary>
 	public float fillAmount
 	{
 		get { return mFillAmount; }
-		set { float v = Mathf.Clamp01(value); if (mFillAmount != v) { mFillAmount = v; MarkAsChanged(); } }
+		set { mFillAmount = Mathf.Clamp01(value); }
 	}
 }
 
@@ -67,7 +64,7 @@ public class UITexture : UIWidget
 	public Texture mainTexture
 	{
 		get { return mTexture; }
-		set { if (mTexture != value) { mTexture = value; MarkAsChanged(); } }
+		set { mTexture = value; }
 	}
 }
 
@@ -94,7 +91,6 @@ public class UIImageButton : MonoBehaviour
 	public string normalSprite;
 	public string hoverSprite;
 	public string pressedSprite;
-	public string disabledSprite;
 	bool mEnabled = true;
 
 	public bool isEnabled
@@ -106,32 +102,21 @@ public class UIImageButton : MonoBehaviour
 			Collider c = collider;
 			if (c != null) c.enabled = value;
 			UISprite s = target != null ? target : GetComponentInChildren<UISprite>();
-			string name = value || string.IsNullOrEmpty(disabledSprite) ? normalSprite : disabledSprite;
-			if (s != null && !string.IsNullOrEmpty(name)) s.spriteName = name;
+			if (s != null && !string.IsNullOrEmpty(normalSprite)) s.spriteName = normalSprite;
 		}
 	}
 }
 
-/// <summary>Moves with drags from UIDragCamera objects, within no bounds.</summary>
+/// <summary>A camera that UIDragCamera objects scroll. Nothing sends drags to UI objects here, so it
+/// only marks the camera the scripts look up.</summary>
 public class UIDraggableCamera : MonoBehaviour
 {
-	public Vector2 scale = Vector2.one;
-
-	public void Drag(Vector2 delta)
-	{
-		transform.localPosition -= new Vector3(delta.x * scale.x, delta.y * scale.y, 0f);
-	}
 }
 
-/// <summary>Passes the drags on its object (NGUI's OnDrag message) to the draggable camera.</summary>
+/// <summary>Names the draggable camera that drags on its object would scroll.</summary>
 public class UIDragCamera : MonoBehaviour
 {
 	public UIDraggableCamera draggableCamera;
-
-	void OnDrag(Vector2 delta)
-	{
-		if (enabled && draggableCamera != null) draggableCamera.Drag(delta);
-	}
 }
 
 /// <summary>Runs from 0 to 1 over duration seconds of game time, one step each Update, then disables itself.</summary>
@@ -142,9 +127,6 @@ public abstract class UITweener : MonoBehaviour
 	public Method method = Method.Linear;
 	public float duration = 1f;
 	float mFactor;
-
-	/// <summary>Progress, 0 to 1.</summary>
-	public float tweenFactor { get { return mFactor; } }
 
 	void Update()
 	{

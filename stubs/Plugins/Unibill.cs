@@ -8,16 +8,12 @@ using UnityEngine;
 public class PurchasableItem
 {
 	public string Id { get; private set; }
-	public string name { get; private set; }
-	public string description { get; private set; }
 	public decimal priceInLocalCurrency { get; private set; }
 	public string localizedPriceString { get { return "$" + priceInLocalCurrency.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
 
-	internal PurchasableItem(string id, string name, string description, decimal price)
+	internal PurchasableItem(string id, decimal price)
 	{
 		Id = id;
-		this.name = name;
-		this.description = description;
 		priceInLocalCurrency = price;
 	}
 
@@ -33,18 +29,18 @@ public static class Unibiller
 	public const string UnpaidReason = "payment not completed: no billing service on this device";
 
 	static readonly PurchasableItem[] items = {
-		new PurchasableItem("coins.pack1", "Coin pack 1", "A handful of coins", 0.99m),
-		new PurchasableItem("coins.pack2", "Coin pack 2", "A pile of coins", 1.99m),
-		new PurchasableItem("coins.pack3", "Coin pack 3", "A bag of coins", 2.99m),
-		new PurchasableItem("coins.pack4", "Coin pack 4", "A sack of coins", 4.99m),
-		new PurchasableItem("coins.pack5", "Coin pack 5", "A chest of coins", 9.99m),
-		new PurchasableItem("coins.pack6", "Coin pack 6", "A big chest of coins", 19.99m),
-		new PurchasableItem("coins.pack7", "Coin pack 7", "A vault of coins", 49.99m),
-		new PurchasableItem("coins.pack8", "Coin pack 8", "A mountain of coins", 99.99m),
-		new PurchasableItem("theme.christmas", "Christmas pack", "Unlocks the Christmas theme", 1.99m),
-		new PurchasableItem("potions.big", "Big potion pack", "Many sprint potions", 2.99m),
-		new PurchasableItem("potions.small", "Small potion pack", "A few sprint potions", 0.99m),
-		new PurchasableItem("theme.pirate", "Pirate pack", "Unlocks the pirate theme", 1.99m),
+		new PurchasableItem("coins.pack1", 0.99m),
+		new PurchasableItem("coins.pack2", 1.99m),
+		new PurchasableItem("coins.pack3", 2.99m),
+		new PurchasableItem("coins.pack4", 4.99m),
+		new PurchasableItem("coins.pack5", 9.99m),
+		new PurchasableItem("coins.pack6", 19.99m),
+		new PurchasableItem("coins.pack7", 49.99m),
+		new PurchasableItem("coins.pack8", 99.99m),
+		new PurchasableItem("theme.christmas", 1.99m),
+		new PurchasableItem("potions.big", 2.99m),
+		new PurchasableItem("potions.small", 0.99m),
+		new PurchasableItem("theme.pirate", 1.99m),
 	};
 
 	public static event Action<PurchasableItem> onPurchaseCompleted;

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public static class WebMediator
 {
-	public static bool isInstalled { get; private set; }
 	public static string url { get; private set; }
 	public static bool isVisible { get; private set; }
 	/// <summary>Margins around the view: left, top, right, bottom (pixels).</summary>
@@ -12,7 +11,6 @@ public static class WebMediator
 
 	public static void Install()
 	{
-		isInstalled = true;
 		Debug.Log("WebMediator: installed");
 	}
 

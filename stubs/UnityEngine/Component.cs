@@ -82,8 +82,6 @@ namespace UnityEngine
 			Engine.sInvokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.sTime + time, rate = repeatRate });
 		}
 
-		public void CancelInvoke() { Engine.sInvokes.RemoveAll(i => i.owner == (object)this); }
-
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }

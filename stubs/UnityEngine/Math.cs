@@ -262,7 +262,7 @@ namespace UnityEngine
 
 		public static int seed { get { return sSeed; } set { sSeed = value; sRandom = new System.Random(value); } }
 
-		/// <summary>Between min and max, max included.</summary>
+		/// <summary>Between 0 and 1, both included.</summary>
 		public static float value { get { return (float)(sRandom.Next() / (double)(int.MaxValue - 1)); } }
 
 		/// <summary>Between min (included) and max (excluded); min when max &lt;= min.</summary>

@@ -323,18 +323,15 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1f;
 		public bool useGravity = true;
-		public bool isKinematic;
 		Vector3 mForce;
 
-		/// <summary>A force (ForceMode.Force): changes the velocity by force / mass over the next physics step.</summary>
+		/// <summary>A force (ForceMode.Force): changes the velocity by force (mass 1) over the next physics step.</summary>
 		public void AddForce(Vector3 force) { mForce += force; }
 
 		internal void Integrate(float dt)
 		{
-			if (isKinematic) { mForce = Vector3.zero; return; }
-			velocity += mForce / mass * dt;
+			velocity += mForce * dt;
 			mForce = Vector3.zero;
 			if (useGravity) velocity += Physics.gravity * dt;
 			Vector3 pos = transform.position, lo = Vector3.zero, hi = Vector3.zero, min, max;

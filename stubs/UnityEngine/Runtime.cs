@@ -137,18 +137,12 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value); }
 	}
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
-
 	public static class Resources
 	{
 		/// <summary>Frees what nothing references any more.</summary>
-		public static AsyncOperation UnloadUnusedAssets()
+		public static void UnloadUnusedAssets()
 		{
 			GC.Collect();
-			return new AsyncOperation();
 		}
 	}
 }
