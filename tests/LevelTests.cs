@@ -214,7 +214,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void RobberWalksTakesFallDamageAndRegeneratesDuringTheRound()
+	public void RobberWalksClimbsAFittedLadderFallsOffItsWallAndRegenerates()
 	{
 		Enter();
 		Begin("Robber");
@@ -227,12 +227,20 @@ public class LevelTests : GameTest
 		Stick.AxisY = 0f;
 		Assert.InRange(spawn.z - Me.position.z, 2.7f, 3.3f);
 		Assert.True(Obj("ExampleCharacter/PlayerFoot").audio.isPlaying);
-		// The level is flat: drops from above stand in for falls.
-		Put(Me.position.x, 3f, Me.position.z);
+		WalkOnto(Lone(CRPropType.PropLadder));
+		Assert.True(Holds("ladder"));
+		Put(-1f, 0f, -8f);
+		Stick.AxisY = 1f;
 		Engine.RunSeconds(1f);
+		Assert.Equal(0f, Me.position.y, 2);
+		Click(Bottom + "/Button(Use)");
+		Assert.True(Obj("LadderStaticBox/Ladder3").GetComponent<CRLadder>().isVisible);
+		Assert.Equal(0, Player.m_STProps[(int)CRPropType.PropLadder].PropNum);
+		Assert.True(RunUntil(() => Me.position.y > 6.9f, 5f));
 		Assert.Equal(100, Player.getBlood());
-		Put(Me.position.x, 7f, Me.position.z);
-		Engine.RunSeconds(1f);
+		Assert.True(RunUntil(() => Me.position.y == 0f, 5f));
+		Stick.AxisY = 0f;
+		Engine.Step();
 		int fallen = Player.getBlood();
 		Assert.InRange(fallen, 10, 35);
 		Engine.RunSeconds(3.1f);
@@ -256,21 +264,21 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void PickedUpLadderIsFittedToItsMountAndClimbed()
+	public void FirstPersonHandsWearTheSkinThenTheCopsHandAndWeaponsTheThemesMeshes()
 	{
-		Enter();
-		WalkOnto(Lone(CRPropType.PropLadder));
-		Assert.True(Holds("ladder"));
-		Put(-10f, 0f, -8f);
-		Stick.AxisY = 1f;
-		Engine.RunSeconds(1f);
-		Stick.AxisY = 0f;
-		Assert.Equal(0f, Me.position.y, 2);
-		Click(Bottom + "/Button(Use)");
-		Assert.True(Obj("LadderStaticBox/Ladder0").GetComponent<CRLadder>().isVisible);
-		Assert.Equal(0, Player.m_STProps[(int)CRPropType.PropLadder].PropNum);
-		Stick.AxisY = 1f;
-		Assert.True(RunUntil(() => Me.position.y > 0.5f, 3f));
+		string skin = GrowthManagerKit.GetAllSkinNameList()[3];
+		PlayerPrefs.SetString("CurSettedSkin", skin);
+		PlayerPrefs.SetInt("CurTheme", (int)CRThemeType.ThemeChristmas);
+		Enter("CRScene3");
+		Material hand = Obj(Hand + "/handright1_new").renderer.sharedMaterial;
+		Assert.Equal(GrowthManagerKit.GetSkinItemInfoByName(skin).mHeadMaterialName, hand.mainTexture.name);
+		Begin("Cop");
+		Assert.Equal("CopHand2", hand.mainTexture.name);
+		Assert.Same(hand, Obj(Hand.Replace("/Hand/", "/Bow/") + "/handright1_new").renderer.sharedMaterial);
+		string sword = Hand.Replace("/Hand/", "/Sword/") + "/";
+		Assert.True(Obj(sword + "jianChristmas").renderer.enabled);
+		Assert.False(Obj(sword + "jian").renderer.enabled || Obj(sword + "jianPirate").renderer.enabled);
+		Assert.False(Obj(sword + "jianPirate/dao_L").activeSelf);
 	}
 
 	[Fact]

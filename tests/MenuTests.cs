@@ -118,8 +118,10 @@ public class MenuTests : GameTest
 	public void GameCenterSignsInAtStartAndReportsVictoriesOnce()
 	{
 		PlayerPrefs.SetInt("VictoryNumber", 42);
+		var log = new List<string>();
+		Engine.Log = log.Add;
 		LaunchMenu();
-		Assert.True(GameCenterBinding.isPlayerAuthenticated());
+		Assert.Contains("GameCenter: local player signed in", log);
 		Engine.Frames(100);
 		Assert.NotEqual(42, GameCenterBinding.GetReportedScore(Board));
 		Engine.RunSeconds(2f);

@@ -130,6 +130,21 @@ public class NetworkTests : GameTest
 	}
 
 	[Fact]
+	public void PirateSwordHitOnARobberAvatarSendsTheRobbersRatePlusOne()
+	{
+		PlayerPrefs.SetInt("CurTheme", (int)CRThemeType.ThemePirate);
+		Join();
+		Click(Lobby + "Button(Robber)");
+		Tell(CRTeamType.Robber, (Pos, "(0.0, 0.0, 1.2)"));
+		Assert.True(RunUntil(() => Avatar() != null));
+		Pick(CRPropType.PropSword, "sword");
+		Engine.RunSeconds(0.5f);
+		Click(Bottom + "Button(Fire)");
+		RoomMessage hit = Heard(CRMultiplayerManager.EV_PEER_MESSAGE, "DamageToPlayerStrOnline");
+		Assert.Equal(Me.mId + "@31", hit.List[2]);
+	}
+
+	[Fact]
 	public void AvatarAppearsTaggedByTeamAndFollowsPositionAndRotation()
 	{
 		Join();
@@ -446,9 +461,13 @@ public class NetworkTests : GameTest
 		RoundStartedByBob();
 		Tell(CRTeamType.Robber, (Pilot, true));
 		Assert.True(RunUntil(() => M.IsPilotReady()));
+		Transform boat = Obj("AnimationCamera/BoatCamera").transform;
+		float x = boat.position.x;
 		MoveTo(40f, 0f);
 		Assert.True(RunUntil(() => Me.mConnnectStatus == CRConnectStatus.EndGame));
 		Assert.Equal(CRGameOverAnimationType.GameOverDriveBoat, Me.mGameOverAnimationtType);
+		Assert.True(RunUntil(() => boat.camera.enabled && boat.position.x > x));
+		Assert.False(Obj("ExampleCharacter/LookObject/Main Camera").camera.enabled);
 		Assert.Equal(0, Me.mWinOrLose);
 		Assert.Contains("Captain is ready! All is ready!", Chat());
 		Assert.NotNull(Heard(CRMultiplayerManager.EV_RESULT, "|2|1|2|"));

@@ -74,13 +74,15 @@ public static class LevelScene
 			Mesh(Make("ValveStaticBox/ValveSlot" + i + "/Box"), true);
 			Valve(Make("ValveStaticBox/ValveSlot" + i + "/Valve"), i, 4 + i, slot.transform);
 
-			GameObject ladder = At(Make("LadderStaticBox/Ladder" + i), -10f + i * 3f, 1.5f, -6f);
-			Box(ladder, new Vector3(0.8f, 3f, 0.2f), false, LayerLadder);
+			// The fourth wall is high enough that stepping off its top is a fall that hurts (over 0.5 s).
+			float high = i == 3 ? 7f : 3f;
+			GameObject ladder = At(Make("LadderStaticBox/Ladder" + i), -10f + i * 3f, high / 2f, -6f);
+			Box(ladder, new Vector3(0.8f, high, 0.2f), false, LayerLadder);
 			ladder.AddComponent<CRProp>().m_Proptype = CRPropType.PropLadder;
 			Mesh(ladder, false);
 			ladder.AddComponent<CRLadder>().m_LadderID = (CRLadderID)i;
 			// The wall the ladder leans on: it stops the climber going on, and its top is where he gets.
-			Box(At(Make("Skookum-house1/LadderWall" + i), -10f + i * 3f, 1.5f, -5.5f), new Vector3(2f, 3f, 0.6f), false, 0);
+			Box(At(Make("Skookum-house1/LadderWall" + i), -10f + i * 3f, high / 2f, -5.5f), new Vector3(2f, high, 0.6f), false, 0);
 
 			GameObject box = At(Make("PropBoxs/PropBox" + (i + 1)), i * 2f, 1f, -8f);
 			PropBox(box, i);
@@ -185,6 +187,7 @@ public static class LevelScene
 		string[][] meshes = { new string[0], new[] { "jian", "jianChristmas", "jianPirate", "jianPirate/dao_L" },
 			new[] { "bow", "bowChristmas", "bowPirate" }, new[] { "mugun", "mugunChristmas", "gouziPirate" },
 			new string[0], new string[0], new string[0] };
+		Material hand = Mat("Hand");
 		var scripts = new CRWeaponScript[names.Length];
 		for (int i = 0; i < names.Length; i++)
 		{
@@ -198,6 +201,8 @@ public static class LevelScene
 			script.bowAttack = Clip("BowAttack");
 			script.arrow = arrow;
 			Anim(Make(w + "/handother1/handright1"), "Idle_1", "Attack_1", "Attack", "BowAttack");
+			// The arm every weapon is held by wears the hand material CRExampleSkin textures.
+			Mesh(Make(w + "/handother1/handright1/handright1_new"), true).sharedMaterial = hand;
 			foreach (string mesh in meshes[i])
 			{
 				Mesh(Make(w + "/handother1/handright1/" + mesh), true);
@@ -236,7 +241,7 @@ public static class LevelScene
 		pickUp.bomb = PropPrefab("PropBomb", CRPropType.PropBomb);
 
 		CRExampleSkin hands = player.AddComponent<CRExampleSkin>();
-		hands.handmaterial = Mat("Hand");
+		hands.handmaterial = hand;
 		hands.copHands = Texs("CopHand", 2);
 		hands.copHand = hands.copHands[0];
 		hands.robberHandSkin = SkinTextures();
@@ -279,7 +284,6 @@ public static class LevelScene
 
 		Button(bottom + "/Button(Fire)", UIButtonEventKit.ButtonName.Fire);
 		Button(bottom + "/Button(Jump)", UIButtonEventKit.ButtonName.Jump);
-		Message(ui, bottom + "/Button(Jump)", "JumpBtnPressed");
 		Button(bottom + "/Button(Use)", UIButtonEventKit.ButtonName.RightTap);
 		Button(bottom + "/Button(Aim)", UIButtonEventKit.ButtonName.Aim);
 		Button(bottom + "/Button(AddBullet)", UIButtonEventKit.ButtonName.AddBullet);
