@@ -157,6 +157,8 @@ public class NetworkTests : GameTest
 		Assert.InRange(Avatar().transform.eulerAngles.y, 89f, 91f);
 		Tell(CRTeamType.Robber);
 		Assert.True(RunUntil(() => Avatar() != null && Avatar().tag == "Robber"));
+		Player.position = new Vector3(1.23f, 0f, 4.56f);
+		Assert.NotNull(Heard(CRMultiplayerManager.EV_PLAYER_INFO, "|(1.23, "));
 	}
 
 	[Fact]
