@@ -22,7 +22,8 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 {
 	public static CRMultiplayerManager mInstance = null;
 
-	public GameObject copPrefab, robberPrefab;
+	public GameObject copPrefab;
+	public GameObject robberPrefab;
 
 	public CRPlayerInfo myPlayerInfo;
 	public CRGameInfo myGameInfo;

@@ -163,7 +163,15 @@ public static class GrowthManagerKit
 	/// </summary>
 	static void OnPurchaseCompleted(PurchasableItem item)
 	{
-		int index = System.Array.FindIndex(Unibiller.AllPurchasableItems, p => p.Id == item.Id);
+		int index = -1;
+		for(int i = 0; i < Unibiller.AllPurchasableItems.Length; i++)
+		{
+			if(Unibiller.AllPurchasableItems[i].Id == item.Id)
+			{
+				index = i;
+				break;
+			}
+		}
 		if(index >= 0 && index < coinPacks.Length)
 		{
 			UserDataKit.AddCoins(coinPacks[index]);

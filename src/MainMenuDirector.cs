@@ -31,7 +31,14 @@ public class MainMenuDirector : MonoBehaviour
 		else if(!UserDataController.HasRatedInAppstore() || !UserDataController.HasDownloadedRecommend())
 		{
 			mInstance.MainMenuPanel.SetActive(false);
-			(UserDataController.HasRatedInAppstore() ? mInstance.RecommendPopPanel : mInstance.RatingPopPanel).SetActive(true);
+			if(UserDataController.HasRatedInAppstore())
+			{
+				mInstance.RecommendPopPanel.SetActive(true);
+			}
+			else
+			{
+				mInstance.RatingPopPanel.SetActive(true);
+			}
 		}
 	}
 	

@@ -174,12 +174,12 @@ public class UIMenuDirectorExt : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// CRJoyStickController jumps on the "OnJump" request, the one UICRSceneDirector.JumpBtnPressed
-	/// sets, so the request is made here too besides the OnJump event.
+	/// CRJoyStickController jumps on the "OnJump" request that UICRSceneDirector.JumpBtnPressed
+	/// sets, so that is called besides the OnJump event.
 	/// </summary>
 	public void JumpBtnPressed()
 	{
-		PlayerPrefs.SetInt("OnJump", 1);
+		UICRSceneDirector.mInstance.JumpBtnPressed();
 		UIMenuDirector.mInstance.GenJumpEvent();
 	}
 

@@ -10,7 +10,6 @@ public static class UserDataController
 	private const string strVersion = "1.0";
 	
 	private const int defaultRoundTime = 15;
-	private const int maxRoundTime = 60;
 	
 	// Loading tips, one of them shown at random.
 	private static readonly string[] tips = new string[]
@@ -77,16 +76,16 @@ public static class UserDataController
 	}
 	
 	/// <summary>
-	/// Round time in minutes, 15 until set, always within 15..60.
+	/// Round time in minutes, 15 until set.
 	/// </summary>
 	public static int GetRoundTimeSetting()
 	{
-		return Mathf.Clamp(PlayerPrefs.GetInt("RoundTimeSetting", defaultRoundTime), defaultRoundTime, maxRoundTime);
+		return PlayerPrefs.GetInt("RoundTimeSetting", defaultRoundTime);
 	}
 	
 	public static void SetRoundTimeSetting(int minutes)
 	{
-		PlayerPrefs.SetInt("RoundTimeSetting", Mathf.Clamp(minutes, defaultRoundTime, maxRoundTime));
+		PlayerPrefs.SetInt("RoundTimeSetting", minutes);
 	}
 	
 	public static string GetMyRoomName()

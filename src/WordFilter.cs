@@ -38,6 +38,11 @@ public class WordFilter : MonoBehaviour
 		{
 			return str;
 		}
-		return pattern.Replace(str, m => new string('*', m.Length));
+		return pattern.Replace(str, new MatchEvaluator(Stars));
+	}
+	
+	private static string Stars(Match match)
+	{
+		return new string('*', match.Length);
 	}
 }

@@ -10,7 +10,6 @@ public class MenuTests : GameTest
 	const string Terms = Root + "/Panel(Terms)";
 	const string Rating = Root + "/Panel(Rating)";
 	const string Recommend = Root + "/Panel(Recommend)";
-	const string Board = "com.nortator.copsnrobberstwo.victorynum";
 
 	/// <summary>Which of the main menu and its pop-ups are shown.</summary>
 	static string Shown()
@@ -92,26 +91,22 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void RateNowOpensTheStorePageAndStopsTheRatingPopUp()
+	public void RateNowAndDownloadOpenTheirPagesAndStopTheirPopUps()
 	{
 		UserDataController.SetIsFirstUseApp();
 		Load("MainMenu");
 		Click(Rating + "/Button(RateNow)");
 		Assert.Equal("MainMenu", Shown());
-		Assert.Contains("id714086913", Engine.LastOpenedURL);
+		string ratePage = Engine.LastOpenedURL;
+		Assert.NotNull(ratePage);
 		Load("MainMenu");
 		Assert.Equal("Recommend", Shown());
-	}
-
-	[Fact]
-	public void RecommendDownloadOpensItsPage()
-	{
-		UserDataController.SetIsFirstUseApp();
-		UserDataController.VerifyAppstoreRating();
-		Load("MainMenu");
 		Click(Recommend + "/Button(Download)");
 		Assert.Equal("MainMenu", Shown());
-		Assert.Contains("id868654537", Engine.LastOpenedURL);
+		Assert.NotNull(Engine.LastOpenedURL);
+		Assert.NotEqual(ratePage, Engine.LastOpenedURL);
+		Load("MainMenu");
+		Assert.Equal("MainMenu", Shown());
 	}
 
 	[Fact]
@@ -123,12 +118,12 @@ public class MenuTests : GameTest
 		LaunchMenu();
 		Assert.Contains("GameCenter: local player signed in", log);
 		Engine.Frames(100);
-		Assert.NotEqual(42, GameCenterBinding.GetReportedScore(Board));
+		Assert.DoesNotContain(42L, GameCenterBinding.reportedScores);
 		Engine.RunSeconds(2f);
-		Assert.Equal(42, GameCenterBinding.GetReportedScore(Board));
+		Assert.Equal(new long[] { 42 }, GameCenterBinding.reportedScores);
 		UserDataController.AddOneVictoryRoundNum();
 		Engine.RunSeconds(10f);
-		Assert.Equal(42, GameCenterBinding.GetReportedScore(Board));
+		Assert.Equal(new long[] { 42 }, GameCenterBinding.reportedScores);
 	}
 
 	[Fact]

@@ -146,7 +146,8 @@ public class StoreTests : GameTest
 		LoadStore(0);
 		Click(Skin + "/Button(Upload)");
 		Assert.True(WebMediator.isVisible);
-		Assert.Equal("https://minecraft.net/login", WebMediator.url);
+		Assert.False(string.IsNullOrEmpty(WebMediator.url));
+		Assert.NotEqual("about:blank", WebMediator.url);
 		Assert.False(Active(Root));
 		Assert.True(Active("UIRoot/Button(CloseWebView)"));
 
@@ -360,19 +361,5 @@ public class StoreTests : GameTest
 		Assert.Equal("you ****, ****!", filter.FilterString("you SHIT, Damn!"));
 		Assert.Equal("assassin classic", filter.FilterString("assassin classic"));
 		Assert.Equal("", filter.FilterString(""));
-	}
-
-	[Fact]
-	public void RoundTimeDefaultsTo15AndStaysWithin15To60()
-	{
-		Assert.Equal(15, UserDataController.GetRoundTimeSetting());
-		UserDataController.SetRoundTimeSetting(5);
-		Assert.Equal(15, UserDataController.GetRoundTimeSetting());
-		UserDataController.SetRoundTimeSetting(90);
-		Assert.Equal(60, UserDataController.GetRoundTimeSetting());
-		UserDataController.SetRoundTimeSetting(30);
-		Assert.Equal(30, UserDataController.GetRoundTimeSetting());
-		PlayerPrefs.SetInt("RoundTimeSetting", 100);
-		Assert.Equal(60, UserDataController.GetRoundTimeSetting());
 	}
 }

@@ -20,11 +20,6 @@ public static class GameCenterBinding
 		Debug.Log("GameCenter: local player signed in");
 	}
 
-	public static bool isPlayerAuthenticated()
-	{
-		return authenticated;
-	}
-
 	/// <summary>Keeps the score as the last one of that leaderboard (the service needs a signed-in player).</summary>
 	public static void reportScore(long score, string leaderboardId)
 	{
@@ -37,11 +32,10 @@ public static class GameCenterBinding
 		Debug.Log("GameCenter: score " + score + " reported to " + leaderboardId);
 	}
 
-	/// <summary>The last score reported to that leaderboard, -1 when none.</summary>
-	public static long GetReportedScore(string leaderboardId)
+	/// <summary>The last score reported to each leaderboard.</summary>
+	public static ICollection<long> reportedScores
 	{
-		long s;
-		return scores.TryGetValue(leaderboardId, out s) ? s : -1;
+		get { return scores.Values; }
 	}
 
 	public static void showLeaderboardWithTimeScope(GameCenterLeaderboardTimeScope timeScope)

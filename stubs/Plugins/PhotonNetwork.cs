@@ -39,8 +39,6 @@ public static class PhotonNetwork
 	/// <summary>The players of the room, this one included, in the order they joined.</summary>
 	public static PhotonPlayer[] playerList { get { return players.ToArray(); } }
 
-	public static PhotonPlayer masterClient { get { return room == null ? null : players.Find(p => p.ID == masterId); } }
-
 	public static bool isMasterClient { get { return room != null && masterId == player.ID; } }
 
 	/// <summary>Sent to the server on connect and whenever it is set while connected.</summary>
@@ -55,7 +53,7 @@ public static class PhotonNetwork
 		}
 	}
 
-	/// <summary>Starts connecting to the room server; OnConnectedToPhoton and OnJoinedLobby follow,
+	/// <summary>Starts connecting to the room server; OnJoinedLobby follows,
 	/// OnDisconnectedFromPhoton when it cannot be reached. False when already connecting or connected.</summary>
 	public static bool ConnectUsingSettings(string gameVersion)
 	{
@@ -198,12 +196,10 @@ public static class PhotonNetwork
 			// The name may have been set while the link was still opening.
 			client.Send(new RoomMessage { Op = "name", Name = mPlayerName });
 			client.Ping();
-			Callback("OnConnectedToPhoton", null);
 			Callback("OnJoinedLobby", null);
 			break;
 		case "rooms":
 			roomList = Array.ConvertAll(m.Rooms, d => new RoomInfo(d));
-			if (room == null) Callback("OnReceivedRoomListUpdate", null);
 			break;
 		case "joined":
 			room = new Room(m.Room);
@@ -239,10 +235,8 @@ public static class PhotonNetwork
 			if (room == null || p == null) break;
 			players.Remove(p);
 			room.playerCount = players.Count;
-			bool switched = masterId != m.Master;
 			masterId = m.Master;
 			Callback("OnPhotonPlayerDisconnected", p);
-			if (switched) Callback("OnMasterClientSwitched", masterClient);
 			break;
 		case "name":
 			p = players.Find(x => x.ID == m.Actor);

@@ -31,8 +31,6 @@ public class RoomInfo
 	public Hashtable customProperties { get; internal set; }
 	public int maxPlayers { get; internal set; }
 	public int playerCount { get; internal set; }
-	public bool open { get; internal set; }
-	public bool visible { get; internal set; }
 
 	internal RoomInfo(RoomData d)
 	{
@@ -44,13 +42,11 @@ public class RoomInfo
 		}
 		maxPlayers = d.MaxPlayers;
 		playerCount = d.PlayerCount;
-		open = d.Open;
-		visible = d.Visible;
 	}
 
 	public override string ToString()
 	{
-		return "Room '" + name + "' " + playerCount + "/" + maxPlayers + (open ? "" : " closed");
+		return "Room '" + name + "' " + playerCount + "/" + maxPlayers;
 	}
 }
 
@@ -68,8 +64,6 @@ public class PhotonPlayer
 	public int ID { get; private set; }
 	public string name;
 	public bool isLocal { get; private set; }
-
-	public bool isMasterClient { get { return PhotonNetwork.masterClient == this; } }
 
 	internal PhotonPlayer(int id, string name, bool isLocal)
 	{

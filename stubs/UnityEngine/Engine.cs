@@ -75,7 +75,6 @@ namespace UnityEngine
 			sLevel = sPendingLevel = -1;
 			sLevelName = "";
 			LastOpenedURL = null;
-			Input.sButtons.Clear();
 			Physics.sTouching.Clear();
 			PlayerPrefs.sValues = null;
 		}

@@ -33,16 +33,8 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		internal static readonly HashSet<string> sButtons = new HashSet<string>();
-
-		public static bool GetButton(string buttonName) { return sButtons.Contains(buttonName); }
-
-		/// <summary>Host side: holds a virtual button down or releases it.</summary>
-		public static void SetButton(string buttonName, bool down)
-		{
-			if (down) sButtons.Add(buttonName);
-			else sButtons.Remove(buttonName);
-		}
+		/// <summary>No device button is held: the host has no command that presses one.</summary>
+		public static bool GetButton(string buttonName) { return false; }
 	}
 
 	public static class Screen
