@@ -726,8 +726,7 @@ public class UIStoreDirector : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Maps a theme type to its carousel slot. Any type other than Normal or Christmas falls back
-	/// to slot 0.
+	/// Maps a theme type to its carousel slot, in themeAll's order: Normal, Christmas, Pirate.
 	/// </summary>
 	int GetThemeindex(CRThemeType type)
 	{
@@ -739,6 +738,9 @@ public class UIStoreDirector : MonoBehaviour {
 				break;
 			case CRThemeType.ThemeChristmas:
 			ret = 1;
+				break;
+			case CRThemeType.ThemePirate:
+			ret = 2;
 				break;
 			default:
 				break;

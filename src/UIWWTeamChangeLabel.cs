@@ -17,9 +17,9 @@ public class UIWWTeamChangeLabel : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		frame ++;
 		if(gameObject.GetComponent<UILabel>().text != string.Empty)
 		{
+			frame ++;
 			if(frame > 256)
 			{	
 				gameObject.GetComponent<UILabel>().text = string.Empty;	

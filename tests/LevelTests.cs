@@ -187,10 +187,13 @@ public class LevelTests : GameTest
 	public void TeamChangeLabelTellsWhoTookATeamThenClears()
 	{
 		EnterWorldwide();
+		Engine.Frames(300);
 		RoomClient bob = Joined(PhotonNetwork.room.name);
 		bob.RaiseEvent(CRMultiplayerManager.EV_PLAYER_INFO, BobsInfo(bob.Id, CRTeamType.Cop));
 		Assert.True(RunUntil(() => Text(Lobby + "/Label(TeamChange)").Contains("Bob")));
-		Engine.Frames(257);
+		Engine.Frames(250);
+		Assert.Contains("Bob", Text(Lobby + "/Label(TeamChange)"));
+		Engine.Frames(7);
 		Assert.Equal("", Text(Lobby + "/Label(TeamChange)"));
 	}
 
@@ -427,6 +430,22 @@ public class LevelTests : GameTest
 		Assert.False(PhotonNetwork.connected);
 		Assert.Null(CRMultiplayerManager.mInstance);
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void EveryPausePanelButtonUnpauses()
+	{
+		Enter();
+		Transform panel = Obj("UIRoot/Panel(Pause)").transform;
+		var buttons = new List<string>();
+		for (int i = 0; i < panel.childCount; i++) buttons.Add(panel.GetChild(i).name);
+		foreach (string button in buttons)
+		{
+			if (CRGame.mInstance == null) Enter();
+			Click(Top + "/Button(Pause)");
+			Click("UIRoot/Panel(Pause)/" + button);
+			Assert.Equal(1f, Time.timeScale);
+		}
 	}
 
 	[Fact]

@@ -192,6 +192,18 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
+	public void InnerLeaderboardOpensAfterAPopUp()
+	{
+		UserDataController.SetIsFirstUseApp();
+		Load("MainMenu");
+		Engine.Frames(3);
+		Click(Rating + "/Button(RemindLater)");
+		Engine.Frames(3);
+		Click(Menu + "/Button(InnerLeaderboard)");
+		Assert.True(Active(Root + "/Panel(LocalLeaderboard)"));
+	}
+
+	[Fact]
 	public void SensitivitySliderRandomTipsAndMenuSounds()
 	{
 		PlayerPrefs.SetFloat("Sensitivity", 4f);

@@ -204,6 +204,12 @@ public class StoreTests : GameTest
 
 		Load("Store");
 		Assert.Equal("theme_2", Obj(Equip + "/Texture(Theme)").GetComponent<UITexture>().mainTexture.name);
+		Click(Root + "/Image Button(EquipPage)");
+		Click(Equip + "/Button(RightPack)");
+		Click(Equip + "/Button(EquipTheme)");
+		Assert.Equal(CRThemeType.ThemePirate, GrowthManagerKit.GetCurTheme());
+		Load("Store");
+		Assert.Equal("theme_3", Obj(Equip + "/Texture(Theme)").GetComponent<UITexture>().mainTexture.name);
 	}
 
 	[Fact]

@@ -338,7 +338,6 @@ public static class LevelScene
 		Button("UIRoot/Panel(Pause)/Button(Restart)", UIButtonEventKit.ButtonName.Restart);
 		Button("UIRoot/Panel(Pause)/Button(Play)", UIButtonEventKit.ButtonName.Play);
 		Button("UIRoot/Panel(Pause)/Button(Quit)", UIButtonEventKit.ButtonName.Quit);
-		Button("UIRoot/Panel(Pause)/Button(MainMenu)", UIButtonEventKit.ButtonName.Mainmenu);
 		foreach (string result in new[] { "UIRoot/Panel(Win)", "UIRoot/Panel(Lose)" })
 		{
 			Button(result + "/Button(NextRound)", UIButtonEventKit.ButtonName.CRRestart);

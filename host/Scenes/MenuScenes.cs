@@ -19,8 +19,8 @@ public static class MenuScenes
 	{
 		const string root = "UIRoot/Panel(Root)";
 		const string menu = root + "/Panel(MainMenu)";
-		GameObject ui = Make("UIRoot", typeof(UIMenuDirector), typeof(UIMenuDirectorExt), typeof(MainMenuDirector),
-			typeof(GameCenterProcess), typeof(MenuRandomSoundEffect));
+		GameObject ui = Make("UIRoot", typeof(UIMenuDirector), typeof(UIMenuDirectorExt), typeof(GameCenterProcess),
+			typeof(MenuRandomSoundEffect));
 		Audio(ui, null);
 		ui.GetComponent<MenuRandomSoundEffect>().mSoundEffects = new AudioClip[] { Clip("menu_1"), Clip("menu_2"), Clip("menu_3") };
 
@@ -53,7 +53,9 @@ public static class MenuScenes
 		Label("UIRoot/LUIRoot(Loading)/Label(Loading)", "LOADING...");
 		Label("UIRoot/LUIRoot(Loading)/Label(Tips)", "").gameObject.AddComponent<RandomTipsShow>();
 
-		MainMenuDirector director = ui.GetComponent<MainMenuDirector>();
+		// Added after the buttons, so their Starts (the inner leaderboard's looks up its still active
+		// panel) run before this one hides the menu for a pop-up.
+		MainMenuDirector director = ui.AddComponent<MainMenuDirector>();
 		director.MainMenuPanel = Make(menu);
 		director.TermsPopPanel = Hide(Make(root + "/Panel(Terms)"));
 		director.RatingPopPanel = Hide(Make(root + "/Panel(Rating)"));
