@@ -88,7 +88,8 @@ public class CRJoyStickController : MonoBehaviour
 		m_PlayerType = GetComponent<CRPlayer>().m_Playertype;
         if (m_PlayerType == CRPlayerType.PlayerCop)
         {
-            // Cops start at 3 * 1.5 = 4.5, the same base speed StopSprint restores.
+            // Cops start at 3 * 1.5 = 4.5, the same base speed StopSprint restores. The team is
+            // picked later, in the lobby, so Update follows CRPlayer's type from then on.
             moveSpeed *= 1.5f; 
         }
         InitUIEvent();
@@ -175,6 +176,11 @@ public class CRJoyStickController : MonoBehaviour
 	// Update is called once per frame
     void Update()
     {
+        if (m_PlayerType != GetComponent<CRPlayer>().m_Playertype)
+        {
+            m_PlayerType = GetComponent<CRPlayer>().m_Playertype;
+            moveSpeed = m_PlayerType == CRPlayerType.PlayerCop ? 4.5f : 3f;
+        }
         // Clears isJumping so a jump cut off outside Play does not resume.
         if (CRGame.mInstance.m_Gamestate != CRGameState.Play)
         {

@@ -284,6 +284,20 @@ public class LevelTests : GameTest
 		Assert.False(Obj(sword + "jianPirate/dao_L").activeSelf);
 	}
 
+	[Theory]
+	[InlineData("Cop", 4.5f)]
+	[InlineData("Robber", 3f)]
+	public void TheTeamTakenInTheLobbySetsTheWalkingSpeed(string team, float speed)
+	{
+		Enter();
+		Begin(team);
+		Put(2f, 0f, -4f);
+		Vector3 start = Me.position;
+		Stick.AxisY = 1f;
+		Engine.RunSeconds(1f);
+		Assert.Equal(speed, Vector3.Distance(Me.position, start), 1);
+	}
+
 	[Fact]
 	public void SprintPotionIsOpenedThenUsedAndCoolsDownOver300Seconds()
 	{
