@@ -8,7 +8,7 @@ using UnityEngine;
 
 /// <summary>
 /// The typed commands a player gives the game through the host (the program reads them from standard
-/// input; tests call Execute with the same lines). Frames advance only with "frames N" and the
+/// input). Frames advance only with "frames N" and the
 /// FramesAfterCommand frames that follow every other command that acts on the game (none run while
 /// the host waits for a line).
 ///
@@ -18,13 +18,9 @@ using UnityEngine;
 /// </summary>
 public static class HostCommands
 {
-	/// <summary>Frames run after click, type, stick and drag: a load the click asked for happens, the new
-	/// scene starts and has one Update.</summary>
+	/// <summary>Frames run after click, type, stick and drag: a load the click asked for happens and the
+	/// new scene starts and runs.</summary>
 	public const int FramesAfterCommand = 2;
-
-	/// <summary>On (the program), each frame takes Engine.FixedStep of real time, so answers of the room
-	/// server arrive in the frames a player would see them in; off (tests), frames run at once.</summary>
-	public static bool RealTime;
 
 	public const string Usage = "commands: frames N | click PATH | stick X Y | drag X1 X2 | type PATH TEXT | show PATH | list | quit";
 
@@ -38,17 +34,9 @@ public static class HostCommands
 		Engine.Step();
 	}
 
-	/// <summary>Runs one command line and returns what it printed, log lines of the frames it ran
-	/// included; everything also goes on to Engine.Log as it comes.</summary>
-	public static string Execute(string line)
+	/// <summary>Runs one command line; what it prints goes to Engine.Log as it comes.</summary>
+	public static void Execute(string line)
 	{
-		var text = new StringBuilder();
-		Action<string> previous = Engine.Log;
-		Engine.Log = s =>
-		{
-			text.AppendLine(s);
-			previous(s);
-		};
 		try
 		{
 			Run(line.Trim());
@@ -57,13 +45,10 @@ public static class HostCommands
 		{
 			Engine.Log("Exception: " + e);
 		}
-		finally
-		{
-			Engine.Log = previous;
-		}
-		return text.ToString();
 	}
 
+	/// <summary>Each frame takes Engine.FixedStep of real time, so answers of the room server arrive in
+	/// the frames a player would see them in.</summary>
 	static void Frames(int n)
 	{
 		Stopwatch clock = Stopwatch.StartNew();
@@ -71,7 +56,7 @@ public static class HostCommands
 		{
 			Engine.Step();
 			int wait = (int)((i + 1) * Engine.FixedStep * 1000f - clock.ElapsedMilliseconds);
-			if (RealTime && wait > 0)
+			if (wait > 0)
 			{
 				System.Threading.Thread.Sleep(wait);
 			}
@@ -197,12 +182,12 @@ public static class HostCommands
 		{
 			s.Append(" disabled");
 		}
-		UILabel label = go.GetComponent<UILabel>() ?? First<UILabel>(go);
+		UILabel label = First<UILabel>(go);
 		if (label != null)
 		{
 			s.Append(" label=\"" + label.text + "\"");
 		}
-		UISprite sprite = go.GetComponent<UISprite>() ?? First<UISprite>(go);
+		UISprite sprite = First<UISprite>(go);
 		if (sprite != null)
 		{
 			s.Append(" sprite=" + sprite.spriteName);

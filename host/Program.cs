@@ -11,7 +11,6 @@ public static class Program
 	public static void Main(string[] args)
 	{
 		Console.WriteLine(HostCommands.Usage);
-		HostCommands.RealTime = true;
 		HostCommands.Start();
 		string line;
 		while ((line = Console.ReadLine()) != null)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The menu buttons' actions (UIButtonEventKit calls them) and the round's result panels (CRGame
 /// and CRPlayer call them). Events go out through UIMenuDirector.mInstance, so a UIMenuDirector
 /// sits on the same object.
-/// Set in the scene: pausePanel (the level's pause menu: Resume, Restart, Quit), upgradePanel
+/// Set in the scene: pausePanel (the level's pause menu: Resume, Restart, Play, Quit), upgradePanel
 /// (the store's upgrade confirm window: VerifyOK, Cancel), tipsPanel (the store's tip window:
 /// TipsOK), chatPanel (the level's chat window) and chatInput (its typed text, SendMsg),
 /// winPanel and losePanel (the round's result panels: CRRestart, Quit), diePanel (the local robber

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -7,11 +8,12 @@ using Xunit;
 
 /// <summary>
 /// Each test starts from an empty engine with its own PlayerPrefs file, the host's scenes registered and
-/// a fixed random seed; scenes are loaded, clicked and run as the host program does.
+/// a fixed random seed; scenes are loaded and clicked (OnClick, then one frame) and run frame by frame.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
 	static RoomServer sServer;
+	readonly List<RoomClient> mRaw = new List<RoomClient>();
 
 	protected GameTest()
 	{
@@ -26,6 +28,7 @@ public abstract class GameTest : IDisposable
 
 	public virtual void Dispose()
 	{
+		foreach (RoomClient c in mRaw) c.Close();
 		PhotonNetwork.Disconnect();
 		Engine.Reset();
 	}
@@ -40,6 +43,16 @@ public abstract class GameTest : IDisposable
 		}
 		Environment.SetEnvironmentVariable("CR_ROOM_SERVER", "localhost:" + sServer.Port);
 		return sServer.Port;
+	}
+
+	/// <summary>A second player, Bob, connected to the room server and closed with the test.</summary>
+	protected RoomClient Raw()
+	{
+		var c = new RoomClient();
+		c.Connect("localhost", StartRoomServer(), "Bob");
+		Assert.NotNull(c.WaitFor("welcome"));
+		mRaw.Add(c);
+		return c;
 	}
 
 	protected static void Load(string scene)

@@ -13,14 +13,6 @@ public class LevelTests : GameTest
 	const string ChatText = "UIRoot/Label(ChatText)";
 	const string Hand = "ExampleCharacter/LookObject/Main Camera/Weapon Camera/WeaponManager/Hand/handother1/handright1";
 
-	readonly List<RoomClient> mRaw = new List<RoomClient>();
-
-	public override void Dispose()
-	{
-		foreach (RoomClient c in mRaw) c.Close();
-		base.Dispose();
-	}
-
 	static CRMultiplayerManager M { get { return CRMultiplayerManager.mInstance; } }
 	static CRPlayer Player { get { return CRPlayer.mInstance; } }
 	static Transform Me { get { return CRPlayer.mInstance.transform; } }
@@ -78,15 +70,6 @@ public class LevelTests : GameTest
 		// The message another player's weapon hit delivers (CRMultiplayerManager.sendMessageToPeersAdapt).
 		Obj("ExampleCharacter").SendMessage("DamageToPlayerStrOnline", "9@" + damage);
 		Engine.Step();
-	}
-
-	RoomClient Raw()
-	{
-		var c = new RoomClient();
-		c.Connect("localhost", StartRoomServer(), "Bob");
-		Assert.NotNull(c.WaitFor("welcome"));
-		mRaw.Add(c);
-		return c;
 	}
 
 	RoomClient Joined(string room)

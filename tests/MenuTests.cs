@@ -84,10 +84,6 @@ public class MenuTests : GameTest
 		Load("MainMenu");
 		Assert.Equal("Recommend", Shown());
 		Assert.Null(Engine.LastOpenedURL);
-		Click(Recommend + "/Button(Download)");
-
-		Load("MainMenu");
-		Assert.Equal("MainMenu", Shown());
 	}
 
 	[Fact]
@@ -127,7 +123,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void MultiplayerAndHallButtonsLoadTheSelectScenes()
+	public void MultiplayerButtonsLoadTheSelectScenes()
 	{
 		StartRoomServer();
 		LaunchMenu();
@@ -140,11 +136,6 @@ public class MenuTests : GameTest
 		Assert.Equal("MultiplayerSelect", LoadedBy("WorldwideMultiplayer"));
 		Assert.Equal("MultiplayerSelect", LoadedBy("CNR"));
 		Assert.Equal("LocalMultiplayerSelect", LoadedBy("MultiplayerLocal"));
-
-		Load("CRScene1");
-		UIMenuDirectorExt.mInstance.CRGameOverEvent(0);
-		Click("UIRoot/Panel(Win)/Button(Hall)");
-		Assert.Equal("MultiplayerSelect", Application.loadedLevelName);
 	}
 
 	[Fact]

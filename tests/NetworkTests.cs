@@ -13,12 +13,6 @@ public class NetworkTests : GameTest
 	const string Lobby = "UIRoot/Panel(Lobby)/", Bottom = "UIRoot/Panel(BottomBar)/";
 	RoomClient bob;
 
-	public override void Dispose()
-	{
-		if (bob != null) bob.Close();
-		base.Dispose();
-	}
-
 	static CRMultiplayerManager M { get { return CRMultiplayerManager.mInstance; } }
 	static CRPlayerInfo Me { get { return M.myPlayerInfo; } }
 	static Transform Player { get { return GameObject.Find("ExampleCharacter").transform; } }
@@ -31,10 +25,7 @@ public class NetworkTests : GameTest
 	/// <summary>The map's level joins (or makes) the room of its name; Bob joins after it, or makes the room first.</summary>
 	void Join(string map = "CRScene1", bool bobFirst = false)
 	{
-		int port = StartRoomServer();
-		bob = new RoomClient();
-		bob.Connect("localhost", port, "Bob");
-		Assert.NotNull(bob.WaitFor("welcome"));
+		bob = Raw();
 		// The last test's room may linger a moment on the server.
 		Assert.True(!bobFirst || RunUntil(() => bob.CreateRoom(map, 0, new Dictionary<string, string>(), null, true, false)
 			&& bob.WaitFor("joined", 200) != null));
@@ -575,17 +566,11 @@ public class NetworkTests : GameTest
 		Tell(CRTeamType.Cop, (Status, CRConnectStatus.EndGame));
 		Assert.True(RunUntil(() => M.mAllIsGameEnd));
 		Assert.True(RunUntil(() => Active("UIRoot/Panel(Win)")));
-	}
-
-	[Fact]
-	public void ResultShowsOnceEveryPlayerReportsEndGame()
-	{
-		EndRoundAsWinningRobber();
 		Assert.False(Active("UIRoot/Panel(Lose)"));
 	}
 
 	[Fact]
-	public void NextRoundKeepsRoomAndTeamAndStartsTheRoundOver()
+	public void ResultShowsOnceEveryPlayerReportsEndGameAndNextRoundKeepsRoomAndTeam()
 	{
 		EndRoundAsWinningRobber();
 		CRGame old = CRGame.mInstance;

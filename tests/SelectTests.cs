@@ -16,26 +16,9 @@ public class SelectTests : GameTest
 	const string Loading = "UIRoot/UIRoot(Loading)";
 	const string LoadingLabel = Loading + "/Label(Loading)";
 
-	readonly List<RoomClient> mRaw = new List<RoomClient>();
-
-	public override void Dispose()
-	{
-		foreach (RoomClient c in mRaw) c.Close();
-		base.Dispose();
-	}
-
 	static string Unique()
 	{
 		return "sel-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-	}
-
-	RoomClient Raw()
-	{
-		var c = new RoomClient();
-		c.Connect("localhost", StartRoomServer(), "Bob");
-		Assert.NotNull(c.WaitFor("welcome"));
-		mRaw.Add(c);
-		return c;
 	}
 
 	/// <summary>A room made by a second player as the game makes them (map, version, roundtime listed).</summary>

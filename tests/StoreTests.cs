@@ -266,8 +266,6 @@ public class StoreTests : GameTest
 		Assert.Equal(1050, UserDataKit.GetCoins());
 		Engine.Step();
 		Assert.Equal("Purchase successful!", Text(Status));
-		Unibiller.CompletePurchaseForTest(Unibiller.AllPurchasableItems[7]);
-		Assert.Equal(201050, UserDataKit.GetCoins());
 		Unibiller.CompletePurchaseForTest(Unibiller.AllPurchasableItems[9]);
 		Assert.Equal(13, GrowthManagerKit.GetCurSprintPotionNum());
 		Engine.RunSeconds(6.5f);

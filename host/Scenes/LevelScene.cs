@@ -351,7 +351,6 @@ public static class LevelScene
 
 		UIMenuDirector menu = ui.GetComponent<UIMenuDirector>();
 		menu.chatTextLabel = Label("UIRoot/Label(ChatText)", "");
-		ext = ui.GetComponent<UIMenuDirectorExt>();
 		ext.topBar = Make(top);
 		ext.bottomBar = Make(bottom);
 		ext.chatPanel = Hide(Make(chat));

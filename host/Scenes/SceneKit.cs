@@ -39,7 +39,11 @@ public static class SceneKit
 	{
 		string[] parts = path.Split(new char[] { '/' }, 2);
 		GameObject root = sSceneRoots.Find(go => go != null && go.name == parts[0]);
-		Transform t = root == null || parts.Length == 1 ? (root == null ? null : root.transform) : root.transform.Find(parts[1]);
+		if (root == null)
+		{
+			return null;
+		}
+		Transform t = parts.Length == 1 ? root.transform : root.transform.Find(parts[1]);
 		return t == null ? null : t.gameObject;
 	}
 

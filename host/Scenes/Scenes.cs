@@ -8,15 +8,8 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
-	static bool sRegistered;
-
 	public static void RegisterAll()
 	{
-		if (sRegistered)
-		{
-			return;
-		}
-		sRegistered = true;
 		Register("LoadingToMenu", MenuScenes.BuildLoading);
 		Register("MainMenu", MenuScenes.BuildMainMenu);
 		Register("MultiplayerSelect", () => MenuScenes.BuildMultiplayerSelect(true));

@@ -2,7 +2,7 @@ using UnityEngine;
 using static SceneKit;
 
 /// <summary>
-/// The store ("Store"; the code names no scene for it): the skin page with the turnable model, the coin
+/// The store ("Store", which UIMenuDirectorExt loads): the skin page with the turnable model, the coin
 /// page (coin, potion and theme packs), the theme page, the weapon upgrade cards and their confirm window.
 /// </summary>
 public static class StoreScene

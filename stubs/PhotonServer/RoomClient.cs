@@ -57,7 +57,10 @@ public class RoomClient
 				arrived.Release();
 			}
 		}
-		catch (Exception) { }
+		catch (Exception)
+		{
+			// The link broke or Close closed it: reported below as a lost link unless closing.
+		}
 		connected = false;
 		if (!closing)
 		{
@@ -102,7 +105,7 @@ public class RoomClient
 		return Send(new RoomMessage { Op = "leave" });
 	}
 
-	/// <summary>Raises an event in the room: to targets when given, else to RoomMessage.ToOthers/ToAll/ToMaster.</summary>
+	/// <summary>Raises an event in the room: to targets when given, else to RoomMessage.ToOthers/ToMaster.</summary>
 	public bool RaiseEvent(byte code, object content, int receivers = RoomMessage.ToOthers, int[] targets = null)
 	{
 		RoomMessage m = new RoomMessage { Op = "event", Code = code, Receivers = receivers, Targets = targets };
@@ -131,6 +134,10 @@ public class RoomClient
 	{
 		closing = true;
 		connected = false;
-		try { if (tcp != null) tcp.Close(); } catch (Exception) { }
+		try { if (tcp != null) tcp.Close(); }
+		catch (Exception)
+		{
+			// The link is already closed: nothing is left to release.
+		}
 	}
 }

@@ -1,16 +1,17 @@
 // Stands in for the Photon cloud's wire protocol: the message framing shared by the loopback room
 // server (RoomServer), the Photon client stand-in (PhotonNetwork) and tests (RoomClient).
-// One message is one line of UTF-8 JSON ending in '\n'; fields left null or 0 are not written.
+// One message is one line of UTF-8 JSON ending in '\n'; fields left at their default (null, 0 or false)
+// are not written.
 using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 
 /// <summary>
-/// Client to server ops: hello(Name), name(Name), create(Room), join(Name), leave,
+/// Client to server ops: hello(Name), create(Room), join(Name), leave,
 /// event(Code, Text|List, Receivers, Targets), ping(Stamp).
 /// Server to client ops: welcome(Actor), rooms(Rooms), joined(Room, Players, Master),
 /// createFailed(Reason), joinFailed(Reason), left, playerJoined(Players[0]),
-/// playerLeft(Actor, Master), name(Actor, Name), event(Code, Text|List, Actor = sender), pong(Stamp).
+/// playerLeft(Actor, Master), event(Code, Text|List, Actor = sender), pong(Stamp).
 /// </summary>
 public class RoomMessage
 {
@@ -22,7 +23,7 @@ public class RoomMessage
 	// Event content: Text when it is a string, List when it is a string[], both null for null.
 	public string Text { get; set; }
 	public string[] List { get; set; }
-	// Event receivers when Targets is null: 0 the others, 1 all (sender included), 2 the master.
+	// Event receivers when Targets is null: 0 the others, 2 the master.
 	public int Receivers { get; set; }
 	public int[] Targets { get; set; }
 	public long Stamp { get; set; }
@@ -31,7 +32,7 @@ public class RoomMessage
 	public RoomData[] Rooms { get; set; }
 	public PlayerData[] Players { get; set; }
 
-	public const int ToOthers = 0, ToAll = 1, ToMaster = 2;
+	public const int ToOthers = 0, ToMaster = 2;
 
 	static readonly JsonSerializerOptions options = new JsonSerializerOptions {
 		DefaultIgnoreCondition = JsonIgnoreCondition.WhenWritingDefault

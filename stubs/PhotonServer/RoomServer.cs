@@ -2,7 +2,7 @@
 // Clients connect with a name and get a player id; outside rooms they get the room list and its
 // updates; rooms have a name, custom properties, max players, open and visible flags; the first
 // player of a room is its master, the next one takes over when it leaves; events are relayed to
-// the room's others, all, the master or given player ids; joins and leaves are announced.
+// the room's others, the master or given player ids; joins and leaves are announced.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,17 +48,6 @@ public class RoomServer
 		new Thread(AcceptLoop) { IsBackground = true, Name = "RoomServer accept" }.Start();
 	}
 
-	public void Stop()
-	{
-		try { listener.Stop(); } catch (Exception) { }
-		lock (sync)
-		{
-			foreach (Peer p in peers.ToArray()) p.Tcp.Close();
-			peers.Clear();
-			rooms.Clear();
-		}
-	}
-
 	void AcceptLoop()
 	{
 		try
@@ -76,7 +65,10 @@ public class RoomServer
 				new Thread(() => ReadLoop(p)) { IsBackground = true, Name = "RoomServer peer " + p.Id }.Start();
 			}
 		}
-		catch (Exception) { }
+		catch (Exception)
+		{
+			// The listening socket failed or closed (the process is ending): no more peers are accepted.
+		}
 	}
 
 	void ReadLoop(Peer p)
@@ -91,7 +83,10 @@ public class RoomServer
 				lock (sync) Handle(p, m);
 			}
 		}
-		catch (Exception) { }
+		catch (Exception)
+		{
+			// The peer's link broke: it leaves below, as when it closes.
+		}
 		lock (sync)
 		{
 			LeaveRoom(p);
@@ -108,11 +103,6 @@ public class RoomServer
 			p.Name = m.Name ?? "";
 			Send(p, new RoomMessage { Op = "welcome", Actor = p.Id });
 			Send(p, RoomList());
-			break;
-		case "name":
-			if (p.Name == null) break;
-			p.Name = m.Name ?? "";
-			if (p.Room != null) SendRoom(p.Room, null, new RoomMessage { Op = "name", Actor = p.Id, Name = m.Name });
 			break;
 		case "create":
 			Create(p, m.Room);
@@ -207,7 +197,6 @@ public class RoomServer
 		{
 			bool send;
 			if (m.Targets != null) send = m.Targets.Contains(to.Id);
-			else if (m.Receivers == RoomMessage.ToAll) send = true;
 			else if (m.Receivers == RoomMessage.ToMaster) send = to == r.Master;
 			else send = to != p;
 			if (send) Send(to, e);
@@ -256,6 +245,10 @@ public class RoomServer
 
 	static void Send(Peer p, RoomMessage m)
 	{
-		try { p.Out.WriteLine(RoomMessage.Encode(m)); } catch (Exception) { }
+		try { p.Out.WriteLine(RoomMessage.Encode(m)); }
+		catch (Exception)
+		{
+			// The peer's link is closed: its ReadLoop ends and removes it.
+		}
 	}
 }

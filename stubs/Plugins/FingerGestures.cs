@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class FingerGestures
 {
-	public enum SwipeDirection { Right, Left, Up, Down }
+	public enum SwipeDirection { }
 
 	public delegate void FingerEventHandler(int fingerIndex, Vector2 fingerPos);
 	public delegate void FingerTimedEventHandler(int fingerIndex, Vector2 fingerPos, float time);

@@ -68,7 +68,7 @@ public class UITexture : UIWidget
 	}
 }
 
-/// <summary>A panel draws the widgets under it while it is enabled.</summary>
+/// <summary>A panel: nothing is drawn here, so it only carries the enabled flag the scripts switch.</summary>
 public class UIPanel : MonoBehaviour
 {
 }
@@ -84,7 +84,9 @@ public class UISlider : MonoBehaviour
 	}
 }
 
-/// <summary>A button whose sprite follows its state. Disabled, its collider is off, so NGUI sends it no clicks.</summary>
+/// <summary>An image button. Setting isEnabled turns its collider on or off (disabled, NGUI sends it no
+/// clicks) and puts normalSprite, when set, on the target sprite (else the first active UISprite on or
+/// under it); the hover and pressed sprites are kept but never shown, as nothing hovers or presses here.</summary>
 public class UIImageButton : MonoBehaviour
 {
 	public UISprite target;
@@ -122,7 +124,7 @@ public class UIDragCamera : MonoBehaviour
 /// <summary>Runs from 0 to 1 over duration seconds of game time, one step each Update, then disables itself.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+	public enum Method { Linear, EaseOut }
 
 	public Method method = Method.Linear;
 	public float duration = 1f;
@@ -144,12 +146,7 @@ public abstract class UITweener : MonoBehaviour
 
 	void Sample(float f)
 	{
-		switch (method)
-		{
-		case Method.EaseIn: f = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - f)); break;
-		case Method.EaseOut: f = Mathf.Sin(0.5f * Mathf.PI * f); break;
-		case Method.EaseInOut: f = f - Mathf.Sin(2f * Mathf.PI * f) / (2f * Mathf.PI); break;
-		}
+		if (method == Method.EaseOut) f = Mathf.Sin(0.5f * Mathf.PI * f);
 		OnUpdate(f);
 	}
 

@@ -26,7 +26,7 @@ public static class PhotonNetwork
 	public static EventCallback OnEventCall;
 
 	/// <summary>The local player (ID -1 until the server gives one).</summary>
-	public static PhotonPlayer player { get; private set; } = new PhotonPlayer(-1, "", true);
+	public static PhotonPlayer player { get; private set; } = new PhotonPlayer(-1, true);
 
 	/// <summary>The room this client is in; null outside rooms.</summary>
 	public static Room room { get; private set; }
@@ -41,16 +41,11 @@ public static class PhotonNetwork
 
 	public static bool isMasterClient { get { return room != null && masterId == player.ID; } }
 
-	/// <summary>Sent to the server on connect and whenever it is set while connected.</summary>
+	/// <summary>Sent to the server in the hello of the next ConnectUsingSettings.</summary>
 	public static string playerName
 	{
 		get { return mPlayerName; }
-		set
-		{
-			mPlayerName = value ?? "";
-			player.name = mPlayerName;
-			if (connected) client.Send(new RoomMessage { Op = "name", Name = mPlayerName });
-		}
+		set { mPlayerName = value ?? ""; }
 	}
 
 	/// <summary>Starts connecting to the room server; OnJoinedLobby follows,
@@ -112,7 +107,7 @@ public static class PhotonNetwork
 		players.Clear();
 		roomList = new RoomInfo[0];
 		masterId = 0;
-		player = new PhotonPlayer(-1, mPlayerName, true);
+		player = new PhotonPlayer(-1, true);
 	}
 
 	/// <summary>Last measured round trip to the server, in milliseconds.</summary>
@@ -163,7 +158,7 @@ public static class PhotonNetwork
 			return false;
 		}
 		if (options == null) options = new RaiseEventOptions();
-		int receivers = options.Receivers == ReceiverGroup.All ? RoomMessage.ToAll : options.Receivers == ReceiverGroup.MasterClient ? RoomMessage.ToMaster : RoomMessage.ToOthers;
+		int receivers = options.Receivers == ReceiverGroup.MasterClient ? RoomMessage.ToMaster : RoomMessage.ToOthers;
 		return client.RaiseEvent(eventCode, eventContent, receivers, options.TargetActors);
 	}
 
@@ -192,9 +187,7 @@ public static class PhotonNetwork
 		{
 		case "welcome":
 			welcomed = true;
-			player = new PhotonPlayer(m.Actor, mPlayerName, true);
-			// The name may have been set while the link was still opening.
-			client.Send(new RoomMessage { Op = "name", Name = mPlayerName });
+			player = new PhotonPlayer(m.Actor, true);
 			client.Ping();
 			Callback("OnJoinedLobby", null);
 			break;
@@ -205,7 +198,7 @@ public static class PhotonNetwork
 			room = new Room(m.Room);
 			masterId = m.Master;
 			players.Clear();
-			foreach (PlayerData d in m.Players) players.Add(d.Id == player.ID ? player : new PhotonPlayer(d.Id, d.Name, false));
+			foreach (PlayerData d in m.Players) players.Add(d.Id == player.ID ? player : new PhotonPlayer(d.Id, false));
 			Callback("OnJoinedRoom", null);
 			break;
 		case "createFailed":
@@ -225,7 +218,7 @@ public static class PhotonNetwork
 			break;
 		case "playerJoined":
 			if (room == null) break;
-			p = new PhotonPlayer(m.Players[0].Id, m.Players[0].Name, false);
+			p = new PhotonPlayer(m.Players[0].Id, false);
 			players.Add(p);
 			room.playerCount = players.Count;
 			Callback("OnPhotonPlayerConnected", p);
@@ -237,10 +230,6 @@ public static class PhotonNetwork
 			room.playerCount = players.Count;
 			masterId = m.Master;
 			Callback("OnPhotonPlayerDisconnected", p);
-			break;
-		case "name":
-			p = players.Find(x => x.ID == m.Actor);
-			if (p != null) p.name = m.Name;
 			break;
 		case "event":
 			if (OnEventCall != null) OnEventCall(m.Code, m.Content, m.Actor);
@@ -256,10 +245,9 @@ public static class PhotonNetwork
 	/// <summary>Sends a PUN callback to every active GameObject (each MonoBehaviour that has it).</summary>
 	static void Callback(string method, object arg)
 	{
-		foreach (UnityEngine.Object o in GameObject.FindObjectsOfType(typeof(GameObject)))
+		foreach (GameObject go in GameObject.FindObjectsOfType(typeof(GameObject)))
 		{
-			GameObject go = (GameObject)o;
-			if (go != null && go.activeInHierarchy) go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

@@ -11,10 +11,10 @@ namespace Photon
 	}
 }
 
-/// <summary>Delivered on the frame loop for each event another player (or this one, for All) raised.</summary>
+/// <summary>Delivered on the frame loop for each event another player raised.</summary>
 public delegate void EventCallback(byte eventCode, object content, int senderId);
 
-public enum ReceiverGroup { Others, All, MasterClient }
+public enum ReceiverGroup { Others, MasterClient }
 
 public class RaiseEventOptions
 {
@@ -43,11 +43,6 @@ public class RoomInfo
 		maxPlayers = d.MaxPlayers;
 		playerCount = d.PlayerCount;
 	}
-
-	public override string ToString()
-	{
-		return "Room '" + name + "' " + playerCount + "/" + maxPlayers;
-	}
 }
 
 /// <summary>The room this client is in (PhotonNetwork.room).</summary>
@@ -62,18 +57,11 @@ public class PhotonPlayer
 {
 	/// <summary>Player id given by the server (-1 before connecting).</summary>
 	public int ID { get; private set; }
-	public string name;
 	public bool isLocal { get; private set; }
 
-	internal PhotonPlayer(int id, string name, bool isLocal)
+	internal PhotonPlayer(int id, bool isLocal)
 	{
 		ID = id;
-		this.name = name;
 		this.isLocal = isLocal;
-	}
-
-	public override string ToString()
-	{
-		return "#" + ID + " '" + name + "'";
 	}
 }

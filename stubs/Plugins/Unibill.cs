@@ -8,13 +8,10 @@ using UnityEngine;
 public class PurchasableItem
 {
 	public string Id { get; private set; }
-	public decimal priceInLocalCurrency { get; private set; }
-	public string localizedPriceString { get { return "$" + priceInLocalCurrency.ToString(System.Globalization.CultureInfo.InvariantCulture); } }
 
-	internal PurchasableItem(string id, decimal price)
+	internal PurchasableItem(string id)
 	{
 		Id = id;
-		priceInLocalCurrency = price;
 	}
 
 	public override string ToString()
@@ -29,18 +26,18 @@ public static class Unibiller
 	public const string UnpaidReason = "payment not completed: no billing service on this device";
 
 	static readonly PurchasableItem[] items = {
-		new PurchasableItem("coins.pack1", 0.99m),
-		new PurchasableItem("coins.pack2", 1.99m),
-		new PurchasableItem("coins.pack3", 2.99m),
-		new PurchasableItem("coins.pack4", 4.99m),
-		new PurchasableItem("coins.pack5", 9.99m),
-		new PurchasableItem("coins.pack6", 19.99m),
-		new PurchasableItem("coins.pack7", 49.99m),
-		new PurchasableItem("coins.pack8", 99.99m),
-		new PurchasableItem("theme.christmas", 1.99m),
-		new PurchasableItem("potions.big", 2.99m),
-		new PurchasableItem("potions.small", 0.99m),
-		new PurchasableItem("theme.pirate", 1.99m),
+		new PurchasableItem("coins.pack1"),
+		new PurchasableItem("coins.pack2"),
+		new PurchasableItem("coins.pack3"),
+		new PurchasableItem("coins.pack4"),
+		new PurchasableItem("coins.pack5"),
+		new PurchasableItem("coins.pack6"),
+		new PurchasableItem("coins.pack7"),
+		new PurchasableItem("coins.pack8"),
+		new PurchasableItem("theme.christmas"),
+		new PurchasableItem("potions.big"),
+		new PurchasableItem("potions.small"),
+		new PurchasableItem("theme.pirate"),
 	};
 
 	public static event Action<PurchasableItem> onPurchaseCompleted;
@@ -53,7 +50,7 @@ public static class Unibiller
 	/// <summary>Starts a purchase; the answer (always unpaid here) comes about a second later.</summary>
 	public static void initiatePurchase(PurchasableItem item, string developerPayload)
 	{
-		Debug.Log("Unibiller: purchase of " + item + " (" + item.localizedPriceString + ") started");
+		Debug.Log("Unibiller: purchase of " + item + " started");
 		GameObject go = new GameObject("UnibillerPurchase");
 		UnityEngine.Object.DontDestroyOnLoad(go);
 		go.AddComponent<UnibillerPurchase>().item = item;

@@ -1,13 +1,11 @@
-// Stands in for the WebMediator web-view plug-in: it keeps the page, the margins and whether the
-// view is shown, and logs each call. No page is loaded.
+// Stands in for the WebMediator web-view plug-in: it keeps the page and whether the view is shown,
+// and logs each call. No page is loaded.
 using UnityEngine;
 
 public static class WebMediator
 {
 	public static string url { get; private set; }
 	public static bool isVisible { get; private set; }
-	/// <summary>Margins around the view: left, top, right, bottom (pixels).</summary>
-	public static readonly int[] margins = new int[4];
 
 	public static void Install()
 	{
@@ -22,10 +20,6 @@ public static class WebMediator
 
 	public static void SetMargin(int left, int top, int right, int bottom)
 	{
-		margins[0] = left;
-		margins[1] = top;
-		margins[2] = right;
-		margins[3] = bottom;
 		Debug.Log("WebMediator: margins " + left + " " + top + " " + right + " " + bottom);
 	}
 

@@ -1,5 +1,4 @@
-// Stand-in for Unity 4's Component, Behaviour and MonoBehaviour (life cycle, Invoke, coroutines) and yield instructions.
-using System;
+// Stand-in for Unity 4's Component, Behaviour and MonoBehaviour (life cycle, InvokeRepeating, coroutines) and yield instructions.
 using System.Collections;
 using System.Reflection;
 
@@ -12,24 +11,16 @@ namespace UnityEngine
 		public GameObject gameObject { get { return mGameObject; } }
 		public Transform transform { get { return mGameObject.transform; } }
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-		public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 
 		public T GetComponent<T>() where T : Component { return mGameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() where T : Component { return mGameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return mGameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return mGameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName, object value) { mGameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { mGameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { mGameObject.SendMessage(methodName, value, options); }
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 
 		/// <summary>Fixes up engine state after Instantiate copied the fields.</summary>
 		internal virtual void OnCloned() { }
@@ -66,38 +57,46 @@ namespace UnityEngine
 				Engine.CallMessage(this, "Awake");
 				if (mDestroyed || !mGameObject.activeInHierarchy) return;
 			}
-			if (enabled && !mEnabledCalled) { mEnabledCalled = true; Engine.CallMessage(this, "OnEnable"); }
+			SendOnEnable();
 		}
 
 		internal void EnabledChanged()
 		{
-			if (enabled && !mEnabledCalled) { mEnabledCalled = true; Engine.CallMessage(this, "OnEnable"); }
-			else if (!enabled && mEnabledCalled) { mEnabledCalled = false; Engine.CallMessage(this, "OnDisable"); }
+			if (enabled) SendOnEnable();
+			else SendOnDisable();
 		}
 
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
+		/// <summary>OnEnable, if the script is enabled and has not had it since its last OnDisable.</summary>
+		void SendOnEnable()
+		{
+			if (enabled && !mEnabledCalled) { mEnabledCalled = true; Engine.CallMessage(this, "OnEnable"); }
+		}
+
+		/// <summary>OnDisable, if the script has had OnEnable since its last OnDisable.</summary>
+		internal void SendOnDisable()
+		{
+			if (mEnabledCalled) { mEnabledCalled = false; Engine.CallMessage(this, "OnDisable"); }
+		}
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.sInvokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.sTime + time, rate = repeatRate });
 		}
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-
-		/// <summary>Starts the IEnumerator method of that name (any access), with 0 or 1 argument.</summary>
+		/// <summary>Starts the IEnumerator method of that name (any access): with value as its one argument, or
+		/// parameterless when value is null.</summary>
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null ? 1 : 0);
-			if (m == null) m = Engine.FindMethod(GetType(), methodName, 1 - (value != null ? 1 : 0));
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			return Engine.StartCoroutine(this, routine, methodName);
+			var routine = (IEnumerator)m.Invoke(this, value != null ? new object[] { value } : null);
+			return Engine.StartCoroutine(this, routine);
 		}
 
 		public void StopAllCoroutines() { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; }); }
@@ -114,7 +113,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
-		internal string method;
 		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
 		internal double resumeAt;
 		internal Coroutine waitFor;

@@ -58,7 +58,10 @@ namespace UnityEngine
 			return go;
 		}
 
-		/// <summary>Destroys every object and forgets time, coroutines, invokes, pending loads and input.</summary>
+		/// <summary>Destroys every object at once (prefabs too), with Destroy's messages, and forgets time, frame
+		/// count, time scale, coroutines, invokes, pending destroys, the loaded and pending level, LastOpenedURL,
+		/// trigger contacts and the PlayerPrefs values read from the file (read again on next use). Registered
+		/// scenes are kept.</summary>
 		public static void Reset()
 		{
 			foreach (GameObject go in sObjects.ToArray())
@@ -122,7 +125,7 @@ namespace UnityEngine
 					if (!mb.mEnabledCalled || mb.mStarted || mb.mDestroyed) continue;
 					mb.mStarted = again = true;
 					object r = CallMessage(mb, "Start");
-					if (r is IEnumerator) StartCoroutine(mb, (IEnumerator)r, null);
+					if (r is IEnumerator) StartCoroutine(mb, (IEnumerator)r);
 				}
 			}
 		}
@@ -183,23 +186,23 @@ namespace UnityEngine
 			var mb = c as MonoBehaviour;
 			if (mb != null)
 			{
-				if (mb.mEnabledCalled) { mb.mEnabledCalled = false; CallMessage(mb, "OnDisable"); }
+				mb.SendOnDisable();
 				if (mb.mAwoken) CallMessage(mb, "OnDestroy");
 				sBehaviours.Remove(mb);
-				foreach (Coroutine co in sCoroutines) if (co.owner == (object)mb) co.done = true;
+				mb.StopAllCoroutines();
 				sInvokes.RemoveAll(i => i.owner == (object)mb);
 			}
 			c.mDestroyed = true;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, method = method };
+			var co = new Coroutine { owner = owner };
 			co.stack.Push(routine);
 			sCoroutines.Add(co);
 			Advance(co);

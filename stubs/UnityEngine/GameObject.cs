@@ -51,7 +51,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool active { get { return activeInHierarchy; } }
 
 		public void SetActive(bool value)
 		{
@@ -74,7 +74,7 @@ namespace UnityEngine
 					if (now) mb.Wake();
 					else
 					{
-						if (mb.mEnabledCalled) { mb.mEnabledCalled = false; Engine.CallMessage(mb, "OnDisable"); }
+						mb.SendOnDisable();
 						if (stopCoroutines) mb.StopAllCoroutines();
 					}
 				}

@@ -10,19 +10,8 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
-		public float sqrMagnitude { get { return x * x + y * y; } }
-
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static bool operator ==(Vector2 a, Vector2 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
-		public static bool operator !=(Vector2 a, Vector2 b) { return !(a == b); }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
-		public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-		public override string ToString() { return "(" + F1(x) + ", " + F1(y) + ")"; }
 		/// <summary>One decimal, rounded as Unity's Mono runtime does (7 significant digits, halves away from zero).</summary>
 		internal static string F1(float f)
 		{
@@ -158,7 +147,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Deg(float rad) { return Mathf.Repeat(rad * Mathf.Rad2Deg, 360f); }
@@ -247,7 +235,6 @@ namespace UnityEngine
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 		public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-		public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
 		public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
@@ -262,13 +249,7 @@ namespace UnityEngine
 
 		public static int seed { get { return sSeed; } set { sSeed = value; sRandom = new System.Random(value); } }
 
-		/// <summary>Between 0 and 1, both included.</summary>
-		public static float value { get { return (float)(sRandom.Next() / (double)(int.MaxValue - 1)); } }
-
 		/// <summary>Between min (included) and max (excluded); min when max &lt;= min.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : sRandom.Next(min, max); }
-
-		/// <summary>Between min and max, both included.</summary>
-		public static float Range(float min, float max) { return min + (max - min) * value; }
 	}
 }

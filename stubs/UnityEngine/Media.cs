@@ -1,6 +1,5 @@
 // Stand-in for Unity 4's rendering, animation and audio components (nothing is drawn or heard; state and timing are real).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -29,16 +28,12 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture : Object
-	{
-		internal int mWidth, mHeight;
-		public virtual int width { get { return mWidth; } set { mWidth = value; } }
-		public virtual int height { get { return mHeight; } set { mHeight = value; } }
-	}
+	public class Texture : Object { }
 
 	/// <summary>A blank placeholder image of the given size (pixels start clear).</summary>
 	public class Texture2D : Texture
 	{
+		int mWidth, mHeight;
 		Color[] mPixels;
 
 		public Texture2D(int width, int height)
@@ -176,7 +171,6 @@ namespace UnityEngine
 	/// <summary>Clips by name; a played clip runs for its length (scaled by its speed), then stops.</summary>
 	public class Animation : Behaviour
 	{
-		public AnimationClip clip;
 		List<AnimationState> mStates = new List<AnimationState>();
 
 		public AnimationState this[string name] { get { return mStates.Find(s => s.name == name); } }
@@ -186,7 +180,6 @@ namespace UnityEngine
 			AnimationState s = this[newName];
 			if (s == null) { s = new AnimationState { name = newName }; mStates.Add(s); }
 			s.clip = clip;
-			if (this.clip == null) this.clip = clip;
 		}
 
 		public bool IsPlaying(string name)
@@ -208,7 +201,6 @@ namespace UnityEngine
 
 		/// <summary>Switches to the clip (the fade itself is not modelled).</summary>
 		public void CrossFade(string animation) { if (!IsPlaying(animation)) Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { CrossFade(animation); }
 
 		internal void Tick(float dt)
 		{
@@ -232,22 +224,17 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop;
 		double mEnd = double.NegativeInfinity, mOneShotEnd = double.NegativeInfinity;
-		bool mLooping;
 
-		public bool isPlaying { get { return mLooping || Engine.sTime < mEnd || Engine.sTime < mOneShotEnd; } }
+		public bool isPlaying { get { return Engine.sTime < mEnd || Engine.sTime < mOneShotEnd; } }
 
 		public void Play()
 		{
 			if (clip == null) return;
-			mLooping = loop;
 			mEnd = Engine.sTime + clip.length;
 		}
 
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
+		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip != null) mOneShotEnd = Math.Max(mOneShotEnd, Engine.sTime + clip.length);
 		}
@@ -255,15 +242,10 @@ namespace UnityEngine
 
 	public class GUIElement : Behaviour { }
 
-	public class GUITexture : GUIElement
-	{
-		public Texture texture;
-		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-	}
+	public class GUITexture : GUIElement { }
 
 	public class TextMesh : Component
 	{
 		public string text = "";
-		public Color color = Color.white;
 	}
 }

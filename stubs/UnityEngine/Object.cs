@@ -17,8 +17,6 @@ namespace UnityEngine
 
 		public int GetInstanceID() { return mId; }
 
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
 		static bool IsNull(Object o) { return (object)o == null || o.mDestroyed; }
 
 		public static bool operator ==(Object a, Object b)
@@ -63,12 +61,6 @@ namespace UnityEngine
 					if (type.IsInstanceOfType(c) && !c.mDestroyed) list.Add(c);
 			}
 			return list.ToArray();
-		}
-
-		public static Object Instantiate(Object original)
-		{
-			GameObject src = Owner(original);
-			return Instantiate(original, src.transform.position, src.transform.rotation);
 		}
 
 		/// <summary>Copies the object tree of original (with components and field values; references into the

@@ -3,21 +3,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
-		public float distance { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	/// <summary>Boxes are tested exactly (rotated and scaled); overlaps use world-aligned bounding boxes.</summary>
 	public static class Physics
 	{
-		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 		internal static readonly Dictionary<long, KeyValuePair<Collider, Collider>> sTouching = new Dictionary<long, KeyValuePair<Collider, Collider>>();
 
@@ -27,14 +20,9 @@ namespace UnityEngine
 			public Vector3 min, max;
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(origin, direction, out hitInfo, distance, DefaultRaycastLayers);
-		}
-
 		/// <summary>The nearest enabled collider (triggers too) the ray enters within distance; colliders that
 		/// contain the origin are not hit.</summary>
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
@@ -42,13 +30,11 @@ namespace UnityEngine
 			float best = distance;
 			foreach (Collider c in Colliders())
 			{
-				if (((1 << c.gameObject.layer) & layerMask) == 0) continue;
 				Vector3 center, half;
 				if (!c.LocalBox(out center, out half)) continue;
 				Transform t = c.transform;
 				Vector3 lo = t.InverseTransformPoint(origin) - center, ld = t.InverseTransformPoint(origin + d) - center - lo;
 				float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
-				int axis = -1;
 				bool miss = false;
 				for (int i = 0; i < 3 && !miss; i++)
 				{
@@ -59,18 +45,13 @@ namespace UnityEngine
 					}
 					float t1 = (-half[i] - lo[i]) / ld[i], t2 = (half[i] - lo[i]) / ld[i];
 					if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
-					if (t1 > tmin) { tmin = t1; axis = i; }
+					if (t1 > tmin) tmin = t1;
 					if (t2 < tmax) tmax = t2;
 					miss = tmin > tmax;
 				}
-				if (miss || tmin < 0f || tmin > best || axis < 0) continue;
+				if (miss || tmin < 0f || tmin > best) continue;
 				best = tmin;
-				var n = Vector3.zero;
-				n[axis] = ld[axis] > 0 ? -1f : 1f;
 				hitInfo.collider = c;
-				hitInfo.distance = tmin;
-				hitInfo.point = origin + d * tmin;
-				hitInfo.normal = (t.rotation * n).normalized;
 			}
 			return hitInfo.collider != null;
 		}
@@ -266,7 +247,6 @@ namespace UnityEngine
 		public float stepOffset = 0.3f;
 		Vector3 mVelocity;
 		bool mGrounded;
-		CollisionFlags mFlags;
 
 		public Vector3 velocity { get { return mVelocity; } }
 		public bool isGrounded { get { return mGrounded; } }
@@ -290,33 +270,29 @@ namespace UnityEngine
 		}
 
 		/// <summary>Moves by motion, stopped sideways by solid colliders and vertically by floors and ceilings.</summary>
-		public CollisionFlags Move(Vector3 motion)
+		public void Move(Vector3 motion)
 		{
 			List<Physics.Box> boxes = Physics.SolidBoxes(transform);
 			Vector3 start = transform.position, pos = start, min, max;
 			WorldBox(out min, out max);
 			Vector3 lo = min - start, hi = max - start;
-			mFlags = CollisionFlags.None;
 			for (int axis = 0; axis < 3; axis += 2)
 			{
 				if (motion[axis] == 0f) continue;
 				Vector3 trial = pos;
 				trial[axis] += motion[axis];
-				if (Physics.Blocked(pos, trial, lo, hi, stepOffset, boxes)) mFlags |= CollisionFlags.Sides;
-				else pos = trial;
+				if (!Physics.Blocked(pos, trial, lo, hi, stepOffset, boxes)) pos = trial;
 			}
 			mGrounded = false;
 			if (motion.y <= 0f) mGrounded = Physics.Land(ref pos, motion.y, lo, hi, stepOffset, boxes);
 			else
 			{
 				float top = pos.y + hi.y, ceiling = Physics.CeilingBottom(pos + lo, pos + hi, top - 0.01f, boxes);
-				if (!float.IsNaN(ceiling) && ceiling < top + motion.y) { pos.y += ceiling - top; mFlags |= CollisionFlags.Above; }
+				if (!float.IsNaN(ceiling) && ceiling < top + motion.y) pos.y += ceiling - top;
 				else pos.y += motion.y;
 			}
-			if (mGrounded) mFlags |= CollisionFlags.Below;
 			transform.position = pos;
 			mVelocity = Time.deltaTime > 0f ? (pos - start) / Time.deltaTime : Vector3.zero;
-			return mFlags;
 		}
 	}
 
