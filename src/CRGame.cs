@@ -32,6 +32,10 @@ public class CRGame : MonoBehaviour {
 
 		// Default result delay; displayWinOrLose lengthens it for end animations.
 		this.m_WaitTime = 4.5f;
+	}
+
+	void OnEnable()
+	{
 		this.InitUIEvent ();
 	}
 

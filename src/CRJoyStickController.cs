@@ -92,13 +92,16 @@ public class CRJoyStickController : MonoBehaviour
             // picked later, in the lobby, so Update follows CRPlayer's type from then on.
             moveSpeed *= 1.5f; 
         }
-        InitUIEvent();
 	}
+
+    void OnEnable()
+    {
+        InitUIEvent();
+    }
 
     void InitUIEvent()
     {
-        // Subscribed once here; OnDisable removes it, and enabling the component again does not
-        // add it back.
+        // Subscribed on each enable, as OnDisable removes it.
         UIChatDirector.OnGetCommand += new UIChatDirector.GetCommandEventHandler(OnGetCommand);
     }
 
@@ -214,15 +217,14 @@ public class CRJoyStickController : MonoBehaviour
                     movement *= moveSpeed * Axis.x;
                     actionState = playerActionState.walk;
                 }
-                if (Axis.y > Axis.x && Axis.x > 0 && fireFlag)
+                // The movement is already scaled above, so firing only changes the state.
+                if (Axis.y > Axis.x && Axis.y > 0 && fireFlag)
                 {
-                    movement *= moveSpeed * Axis.y;
                     actionState = playerActionState.walkattack;
                     StartCoroutine(WalkAttackOver(0.333f));
                 }
-                if (Axis.y <= Axis.x && Axis.y > 0 && fireFlag)
+                if (Axis.y <= Axis.x && Axis.x > 0 && fireFlag)
                 {
-                    movement *= moveSpeed * Axis.x;
                     actionState = playerActionState.walkattack;
                     StartCoroutine(WalkAttackOver(0.333f));
                 }
@@ -241,7 +243,7 @@ public class CRJoyStickController : MonoBehaviour
                 Vector3 climbMove = ladderPlayer.climbDirection.normalized;
                 climbMove *= Axis.y;
                 climbMove *= (stick.AxisY > 0.0f ? 1 : -1);
-                lateralMove = new Vector3(Axis.x, 0, Axis.y);
+                lateralMove = new Vector3(stick.AxisX, 0, stick.AxisY);
                 lateralMove = transform.TransformDirection(lateralMove);
                 ladderMovement = climbMove + lateralMove;
                 ladderMovement *= climbSpeed;
@@ -315,15 +317,16 @@ public class CRJoyStickController : MonoBehaviour
                     movement -= Vector3.Slerp(new Vector3(0, 3.2f, 0), new Vector3(0, 0, 0), 0.3f) + Physics.gravity;
             }
 
-            // The window is one frame wide, so this runs once, on the first frame at or after 1 s.
-            if (Time.time - jumpTime >= 1.0f && Time.time - jumpTime < 1.0f + Time.deltaTime)
+            // Any frame at or after 1 s ends the jump, also when the player was dead or had no stick
+            // on the frame the second passed.
+            if (Time.time - jumpTime >= 1.0f)
             {
                 isJumping = false;
                 
             }
 
-            // m_bRun is a one-shot request cleared here. Each request starts its own 5 s
-            // StopSprint.
+            // m_bRun is a one-shot request cleared here. Each request restarts the 5 s StopSprint,
+            // so an earlier sprint's timer does not end a later one.
             if (CRInput.mInstance.m_bRun)
             {
                 CRInput.mInstance.m_bRun = false;
@@ -338,6 +341,7 @@ public class CRJoyStickController : MonoBehaviour
                     moveSpeed = 6.1200004f;
                     climbSpeed = 0.15f;
                 }
+                StopCoroutine("StopSprint");
                 StartCoroutine("StopSprint",5f);
             }
 

@@ -9,10 +9,9 @@ public class CRUIEventInteract : MonoBehaviour {
 
 	private bool fireButtonCanPress = true;
 
-	void Awake()
+	void OnEnable()
 	{
-		// Subscribed in Awake but removed in OnDisable, so after a disable and re-enable this
-		// object no longer receives button events.
+		// Subscribed on each enable, as OnDisable removes them.
 		UIMenuDirector.OnFire += OnFire;
 		UIMenuDirector.OnJump += OnJump;
 		UIMenuDirector.OnRightTap += OnRightTap;

@@ -222,6 +222,15 @@ public class LevelTests : GameTest
 		Click(Bottom + "/Button(Use)");
 		Assert.True(Obj("LadderStaticBox/Ladder3").GetComponent<CRLadder>().isVisible);
 		Assert.Equal(0, Player.m_STProps[(int)CRPropType.PropLadder].PropNum);
+		Assert.True(RunUntil(() => Me.position.y > 2f, 5f));
+		// Pushed left on the ladder, the player moves to his left.
+		Stick.AxisX = -1f;
+		Stick.AxisY = 0f;
+		Vector3 at = Me.position;
+		Engine.Frames(2);
+		Assert.True(Vector3.Dot(Me.position - at, Me.TransformDirection(new Vector3(1f, 0f, 0f))) < -0.1f);
+		Stick.AxisX = 0f;
+		Stick.AxisY = 1f;
 		Assert.True(RunUntil(() => Me.position.y > 6.9f, 5f));
 		Assert.Equal(100, Player.getBlood());
 		Assert.True(RunUntil(() => Me.position.y == 0f, 5f));
@@ -356,6 +365,22 @@ public class LevelTests : GameTest
 		Assert.False(hand.IsPlaying("Attack"));
 		Click(Bottom + "/Button(Fire)");
 		Assert.True(hand.IsPlaying("Attack"));
+		// Still answered after the UI's input script is disabled and enabled again.
+		CRUIEventInteract input = Obj("UIRoot").GetComponent<CRUIEventInteract>();
+		input.enabled = false;
+		input.enabled = true;
+		Engine.RunSeconds(0.5f);
+		// Firing while walking diagonally keeps the walking speed.
+		Stick.AxisX = 0.6f;
+		Stick.AxisY = 0.8f;
+		Engine.Step();
+		Vector3 start = Me.position;
+		Engine.Step();
+		float walked = Vector3.Distance(Me.position, start);
+		start = Me.position;
+		Click(Bottom + "/Button(Fire)");
+		Assert.True(hand.IsPlaying("Attack"));
+		Assert.Equal(walked, Vector3.Distance(Me.position, start), 3);
 	}
 
 	[Fact]

@@ -96,7 +96,18 @@ namespace UnityEngine
 				return null;
 			}
 			var routine = (IEnumerator)m.Invoke(this, value != null ? new object[] { value } : null);
-			return Engine.StartCoroutine(this, routine);
+			Coroutine co = Engine.StartCoroutine(this, routine);
+			if (co != null) co.method = methodName;
+			return co;
+		}
+
+		/// <summary>Stops this script's coroutines started by that method name.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine c in Engine.sCoroutines)
+			{
+				if (c.owner == (object)this && c.method == methodName) c.done = true;
+			}
 		}
 
 		public void StopAllCoroutines() { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; }); }
@@ -113,6 +124,7 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
+		internal string method;
 		internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
 		internal double resumeAt;
 		internal Coroutine waitFor;
