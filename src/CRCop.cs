@@ -34,9 +34,9 @@ public class CRCop : MonoBehaviour {
 	
 	void Update () 
 	{
-		// Once dead, the object stops following network state, so the death sound plays once and
-		// the body freezes.
-		if(m_Lifestate == CRLifeState.Live)
+		// While dead, the object stops following network state, so the death sound plays once and
+		// the body freezes until the player is alive again.
+		if(m_Lifestate == CRLifeState.Live || this.PlayerInfo.mStatus == CRSurvivalStatus.Alive)
 		{
 			this.readFromPlayerInfo();
 		}

@@ -199,8 +199,10 @@ public class CRGameInfo : MonoBehaviour {
 
 		for (int j = 0; j < props.Count; j ++)
 		{
-			infoPROP += props[j].m_DynamicIndex + "&"+ props[j].transform.position + "&"+
-				((int)props[j].m_Proptype).ToString () + "&" + props[j].transform.rotation;
+			Vector3 pos = props[j].transform.position;
+			Quaternion rot = props[j].transform.rotation;
+			infoPROP += props[j].m_DynamicIndex + "&"+ CRMultiplayerManager.Exact(pos.x, pos.y, pos.z) + "&"+
+				((int)props[j].m_Proptype).ToString () + "&" + CRMultiplayerManager.Exact(rot.x, rot.y, rot.z, rot.w);
 			if (j < props.Count - 1)
 			{
 				infoPROP += "_";
@@ -315,17 +317,9 @@ public class CRGameInfo : MonoBehaviour {
 				if ( int.Parse(k[0]) == props[w].m_DynamicIndex)
 				{
 					haveProp = true;
-					// Takes the text between the parentheses and splits it on commas. float.Parse
-					// follows the current culture, so a locale with a comma decimal separator
-					// would break this.
-					string[] kPos = k[1].Split('(')[1].Split(')')[0].Split(',');
-					string[] kRotation = k[3].Split('(')[1].Split(')')[0].Split(',');
+					props[w].transform.rotation = CRMultiplayerManager.ParseQuaternion(k[3]);
 
-					props[w].transform.rotation = new Quaternion(float.Parse(kRotation[0]),
-					                    float.Parse(kRotation[1]),float.Parse(kRotation[2]),float.Parse(kRotation[3]));
-
-					props[w].transform.position = new Vector3(float.Parse(kPos[0]),
-					                    float.Parse(kPos[1]),float.Parse(kPos[2]));
+					props[w].transform.position = CRMultiplayerManager.ParseVector3(k[1]);
 					break;
 				}
 			}
@@ -335,9 +329,7 @@ public class CRGameInfo : MonoBehaviour {
 			if (!haveProp)
 			{
 				CRPropType type = (CRPropType)int.Parse(k[2]);
-				string[] kPos = k[1].Split('(')[1].Split(')')[0].Split(',');
-				Vector3 pos = new Vector3(float.Parse(kPos[0]),
-				                          float.Parse(kPos[1]),float.Parse(kPos[2])); 
+				Vector3 pos = CRMultiplayerManager.ParseVector3(k[1]);
 				GameObject obj = null;
 				switch (type) {
 				case CRPropType.PropClub:

@@ -679,10 +679,10 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 	}
 
 	/// <summary>
-	/// "(x, y, z)" as ToString prints it, but with every digit: ToString's one decimal would make
-	/// avatars jump in steps and turn wrong.
+	/// "(x, y, z)" as ToString prints it, but with every digit and a point in any culture: ToString's
+	/// one decimal would make avatars and props jump in steps and turn wrong.
 	/// </summary>
-	static string Exact(params float[] values)
+	public static string Exact(params float[] values)
 	{
 		string[] parts = new string[values.Length];
 		for (int i = 0; i < values.Length; i++)
@@ -693,8 +693,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 	}
 
 	/// <summary>
-	/// Reads the numbers between the parentheses of a Vector3 or Quaternion ToString, as
-	/// CRGameInfo does.
+	/// Reads the numbers between the parentheses of what Exact (or ToString) wrote.
 	/// </summary>
 	static float[] ParseFloats(string s)
 	{

@@ -34,10 +34,10 @@ public class CRRobber : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		// Once the state becomes Died this guard stops all further reads, so the death sound plays
-		// a single time and the body stops following the network data; nothing here sets it back
-		// to Live.
-		if(m_Lifestate == CRLifeState.Live)
+		// While the state is Died this guard stops all further reads, so the death sound plays
+		// a single time and the body stops following the network data until the player is alive
+		// again.
+		if(m_Lifestate == CRLifeState.Live || PlayerInfo.mStatus == CRSurvivalStatus.Alive)
 		{
 			readFromPlayerInfo();
 		}

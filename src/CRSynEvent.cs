@@ -47,9 +47,11 @@ public class CRSynEvent : MonoBehaviour
 		CRGameInfo info = CRGameInfo.mInstance;
 		prop.m_DynamicIndex = info.PropDynamicIndexCount++;
 		info.props.Add(prop);
+		Vector3 pos = prop.transform.position;
+		Quaternion rot = prop.transform.rotation;
 		CRMultiplayerManager.RaiseToRoom(EV_PROP_CREATE, new string[] { prop.m_DynamicIndex.ToString(),
-			((int)prop.m_Proptype).ToString(), prop.transform.position.ToString(),
-			prop.transform.rotation.ToString(), ((int)prop.m_Propstate).ToString() }, ReceiverGroup.Others);
+			((int)prop.m_Proptype).ToString(), CRMultiplayerManager.Exact(pos.x, pos.y, pos.z),
+			CRMultiplayerManager.Exact(rot.x, rot.y, rot.z, rot.w), ((int)prop.m_Propstate).ToString() }, ReceiverGroup.Others);
 	}
 
 	/// <summary>

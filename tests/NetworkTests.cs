@@ -176,18 +176,22 @@ public class NetworkTests : GameTest
 		Assert.False(hand.Find("sword").gameObject.activeSelf);
 	}
 
-	[Fact]
-	public void AvatarOfADeadPlayerPlaysTheDeathSoundAndStopsFollowing()
+	[Theory]
+	[InlineData(CRTeamType.Cop)]
+	[InlineData(CRTeamType.Robber)]
+	public void AvatarOfADeadPlayerPlaysTheDeathSoundAndStopsFollowingUntilHeLives(CRTeamType team)
 	{
 		Join();
-		Tell(CRTeamType.Robber);
+		Tell(team);
 		Assert.True(RunUntil(() => Avatar() != null));
-		Tell(CRTeamType.Robber, (Life, CRSurvivalStatus.Dead));
+		Tell(team, (Life, CRSurvivalStatus.Dead));
 		Assert.True(RunUntil(() => Avatar().transform.Find("Audio/EnemyDieAudio").GetComponent<AudioSource>().isPlaying));
-		Tell(CRTeamType.Robber, (Life, CRSurvivalStatus.Dead), (Pos, "(9.0, 0.0, 9.0)"));
+		Tell(team, (Life, CRSurvivalStatus.Dead), (Pos, "(9.0, 0.0, 9.0)"));
 		Assert.True(RunUntil(() => Avatar().GetComponent<CRPlayerInfo>().mPosition.x > 8f));
 		Engine.Frames(30);
 		Assert.InRange(Avatar().transform.position.x, 4.9f, 5.1f);
+		Tell(team, (Pos, "(9.0, 0.0, 9.0)"));
+		Assert.True(RunUntil(() => Avatar().transform.position.x > 8.9f));
 	}
 
 	[Fact]
@@ -386,11 +390,13 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void ClientTakesTheServersStateAndRoundTime()
 	{
+		// A device whose numbers use a decimal comma.
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 		Join(bobFirst: true);
 		string[] s = M.myGameInfo.ParseGameInfoToString().Split('@');
 		s[2] = "1_0_0_0";
 		s[4] = "1_0_0_0";
-		s[5] = "40&(2.0, 0.3, 2.0)&2&(0.0, 0.0, 0.0, 1.0)";
+		s[5] = "40&(2.25, 0.3, 2.0)&2&(0.0, 0.0, 0.0, 1.0)";
 		s[6] = "41";
 		s[7] = "True";
 		bob.RaiseEvent(CRMultiplayerManager.EV_GAME_STATE, new[] { string.Join("@", s), "100", "-1" });
@@ -398,6 +404,7 @@ public class NetworkTests : GameTest
 		Assert.Equal(CRDoorState.DoorOpen, Door(0));
 		Assert.True(Obj("LadderStaticBox/Ladder0").GetComponent<CRLadder>().isVisible);
 		Assert.Equal(40, Assert.Single(M.myGameInfo.props).m_DynamicIndex);
+		Assert.Equal(2.25f, M.myGameInfo.props[0].transform.position.x);
 		Assert.Equal(100f, M.mGameRoundTimeRest);
 		Assert.True(RunUntil(() => Obj("Bomb/TNT").renderer.enabled));
 		s[5] = "";
