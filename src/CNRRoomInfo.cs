@@ -84,7 +84,9 @@ public class CNRRoomInfo : MonoBehaviour {
 			mapLogoSprite.MarkAsChanged();
 			hasBeenSetted = true;
 		}
-		PlayerNumberLabel.text = playerCount + "/" + mRoomInfo.maxPlayers;
+		if(mRoomInfo != null){
+			PlayerNumberLabel.text = playerCount + "/" + mRoomInfo.maxPlayers;
+		}
 	}
 	
 	

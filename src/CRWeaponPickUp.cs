@@ -532,8 +532,8 @@ public class CRWeaponPickUp : MonoBehaviour {
 				        if (CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Open)
 				        {
 					        // Each weapon name below is checked with its own if against the
-					        // current SelectedWeapon. A switch done inside one block is visible to
-					        // the checks that follow it.
+					        // current SelectedWeapon. A switch done inside one block only changes it
+					        // on the weapon manager's next Update, so one press throws one item.
 					        if (weapManager.SelectedWeapon.weaponName.Equals("sword"))
 					        {
 						        throwWeaponName = "sword";
@@ -1050,6 +1050,9 @@ public class CRWeaponPickUp : MonoBehaviour {
                 {
                     // The valve object itself is tinted green. Reading renderer.material gives
                     // this object its own material instance, so other valves keep their colour.
+                    // A valve tinted last is set back to grey when the ray moves straight to another.
+                    if (tempGo1 != null && tempGo1 != hitForCheck.collider.gameObject && tempGo1.GetComponent<MeshRenderer>() != null)
+                        tempGo1.renderer.material.color = Color.grey;
                     tempGo1 = hitForCheck.collider.gameObject;
 
                     if (tempGo1.GetComponent<MeshRenderer>() != null)
@@ -1073,6 +1076,8 @@ public class CRWeaponPickUp : MonoBehaviour {
                 // Find returns null and this throws.
                 if (hitForCheck.collider.gameObject.layer == 16)
                 {
+                    if (tempGo2 != null && tempGo2 != hitForCheck.collider.gameObject.transform.Find("Box").gameObject && tempGo2.GetComponent<MeshRenderer>() != null)
+                        tempGo2.renderer.material.color = Color.grey;
                     tempGo2 = hitForCheck.collider.gameObject.transform.Find("Box").gameObject;
 
                     if (tempGo2.GetComponent<MeshRenderer>() != null)
@@ -1093,6 +1098,8 @@ public class CRWeaponPickUp : MonoBehaviour {
                 if (hitForCheck.collider.gameObject.layer == 20)
                 {
                     // Bomb sites are tinted red through their "TNT_1" child, which must exist.
+                    if (tempGo3 != null && tempGo3 != hitForCheck.collider.gameObject.transform.Find("TNT_1").gameObject && tempGo3.GetComponent<MeshRenderer>() != null)
+                        tempGo3.renderer.material.color = Color.grey;
                     tempGo3 = hitForCheck.collider.gameObject.transform.Find("TNT_1").gameObject;
 
                     if (tempGo3.GetComponent<MeshRenderer>() != null)

@@ -33,7 +33,7 @@ public class UtilityClass : MonoBehaviour {
 				leftColor = "[33FF00]";
 				break;
 			case ColorType.Brown:
-				leftColor = "[CC99090]";
+				leftColor = "[CC9900]";
 				break;
 			default:
 				break;
