@@ -1050,8 +1050,9 @@ public class CRWeaponPickUp : MonoBehaviour {
                 {
                     // The valve object itself is tinted green. Reading renderer.material gives
                     // this object its own material instance, so other valves keep their colour.
-                    // A valve tinted last is set back to grey when the ray moves straight to another.
-                    if (tempGo1 != null && tempGo1 != hitForCheck.collider.gameObject && tempGo1.GetComponent<MeshRenderer>() != null)
+                    // The valve tinted last goes back to grey first, in case the ray moved
+                    // straight from one valve to another.
+                    if (tempGo1 != null && tempGo1.GetComponent<MeshRenderer>() != null)
                         tempGo1.renderer.material.color = Color.grey;
                     tempGo1 = hitForCheck.collider.gameObject;
 
@@ -1076,7 +1077,7 @@ public class CRWeaponPickUp : MonoBehaviour {
                 // Find returns null and this throws.
                 if (hitForCheck.collider.gameObject.layer == 16)
                 {
-                    if (tempGo2 != null && tempGo2 != hitForCheck.collider.gameObject.transform.Find("Box").gameObject && tempGo2.GetComponent<MeshRenderer>() != null)
+                    if (tempGo2 != null && tempGo2.GetComponent<MeshRenderer>() != null)
                         tempGo2.renderer.material.color = Color.grey;
                     tempGo2 = hitForCheck.collider.gameObject.transform.Find("Box").gameObject;
 
@@ -1098,7 +1099,7 @@ public class CRWeaponPickUp : MonoBehaviour {
                 if (hitForCheck.collider.gameObject.layer == 20)
                 {
                     // Bomb sites are tinted red through their "TNT_1" child, which must exist.
-                    if (tempGo3 != null && tempGo3 != hitForCheck.collider.gameObject.transform.Find("TNT_1").gameObject && tempGo3.GetComponent<MeshRenderer>() != null)
+                    if (tempGo3 != null && tempGo3.GetComponent<MeshRenderer>() != null)
                         tempGo3.renderer.material.color = Color.grey;
                     tempGo3 = hitForCheck.collider.gameObject.transform.Find("TNT_1").gameObject;
 

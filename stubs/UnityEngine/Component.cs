@@ -102,13 +102,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Stops this script's coroutines started by that method name.</summary>
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in Engine.sCoroutines)
-			{
-				if (c.owner == (object)this && c.method == methodName) c.done = true;
-			}
-		}
+		public void StopCoroutine(string methodName) { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this && c.method == methodName) c.done = true; }); }
 
 		public void StopAllCoroutines() { Engine.sCoroutines.ForEach(c => { if (c.owner == (object)this) c.done = true; }); }
 	}
