@@ -110,7 +110,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 	/// <summary>
 	/// Limits the pickup loop to one new weapon per frame. It is reset at the top of every Update.
 	/// </summary>
-	private bool onceTime = false;
+	private bool weaponAddedThisFrame = false;
 	
 	//all weapons need to be thorw
 	public GameObject sword;
@@ -132,7 +132,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 
     //temp for check
     private RaycastHit hitForCheck;
-    private Vector3 tempPosForCheck;
+    private Vector3 originForCheck;
     private Vector3 fwdForCheck;
     /// <summary>
     /// Cached in Awake and used by the highlight ray. The use ray looks the same path up again each
@@ -141,9 +141,9 @@ public class CRWeaponPickUp : MonoBehaviour {
     private Transform weaponCameraDirection;
 
     //判断之前的checkGameObject
-    private GameObject tempGo1;
-    private GameObject tempGo2;
-    private GameObject tempGo3;
+    private GameObject tintedValve;
+    private GameObject tintedValveSlot;
+    private GameObject tintedBombSite;
 	
 	/// <summary>
 	/// Runs before any Update. It expects a WeaponManager-tagged object and a CharacterController
@@ -181,12 +181,12 @@ public class CRWeaponPickUp : MonoBehaviour {
 			prevHeight = controller.height;
 		}
 
-		onceTime = false;
+		weaponAddedThisFrame = false;
 		// Scans the player's prop slots for one with a count that has no weapon yet. The first
 		// such slot wins, and the rest wait for later frames; with three new prop types, adding
 		// all three takes three frames.
 		for (int i = 0; i < CRPlayer.mInstance.m_STProps.Length; i++) {
-				if (onceTime) break;
+				if (weaponAddedThisFrame) break;
 				if (CRPlayer.mInstance.m_STProps [i].PropNum != 0) {
 
 						//sword
@@ -194,7 +194,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 								// Setting the type flag before the weapon is added means this type
 								// is never tried again until its count returns to zero, even if
 								// the add step does nothing.
-								onceTime = true;
+								weaponAddedThisFrame = true;
 								swordFlag = true;
 								pickWeaponFlag = true;
 								pickWeaponName = "sword";
@@ -237,7 +237,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 						//bow
 						if (CRPlayer.mInstance.m_STProps [i].proptype == CRPropType.PropBow && bowFlag == false) {
 								// Same steps as the sword block, for the bow.
-								onceTime = true;
+								weaponAddedThisFrame = true;
 								bowFlag = true;
 								pickWeaponFlag = true;
 								pickWeaponName = "bow";
@@ -268,7 +268,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 						//club
 						if (CRPlayer.mInstance.m_STProps [i].proptype == CRPropType.PropClub && clubFlag == false) {
 								// Same steps as the sword block, for the club.
-								onceTime = true;
+								weaponAddedThisFrame = true;
 								clubFlag = true;
 								pickWeaponFlag = true;
 								pickWeaponName = "club";
@@ -299,7 +299,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 						//ladder
 						if (CRPlayer.mInstance.m_STProps [i].proptype == CRPropType.PropLadder && ladderFlag == false) {
 								// Same steps as the sword block, for the ladder.
-								onceTime = true;
+								weaponAddedThisFrame = true;
 								ladderFlag = true;
 								pickWeaponFlag = true;
 								pickWeaponName = "ladder";
@@ -330,7 +330,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 						//valve
 						if (CRPlayer.mInstance.m_STProps [i].proptype == CRPropType.PropValve && valveFlag == false) {
 								// Same steps as the sword block, for the valve.
-								onceTime = true;
+								weaponAddedThisFrame = true;
 								valveFlag = true;
 								pickWeaponFlag = true;
 								pickWeaponName = "valve";
@@ -361,7 +361,7 @@ public class CRWeaponPickUp : MonoBehaviour {
 						//bomb
 						if (CRPlayer.mInstance.m_STProps [i].proptype == CRPropType.PropBomb && bombFlag == false) {
 								// Same steps as the sword block, for the bomb.
-								onceTime = true;
+								weaponAddedThisFrame = true;
 								bombFlag = true;
 								pickWeaponFlag = true;
 								pickWeaponName = "bomb";
@@ -400,10 +400,10 @@ public class CRWeaponPickUp : MonoBehaviour {
 	        RaycastHit hit;
 	        // The ray starts at the screen centre on the near clip plane and points along the
 	        // weapon camera's Direction child. Its reach is 3 world units.
-	        Vector3 fwd = mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height/2, mainCamera.camera.nearClipPlane));
+	        Vector3 origin = mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height/2, mainCamera.camera.nearClipPlane));
 	        Vector3 dir = transform.Find("LookObject/Main Camera/Weapon Camera/Direction").TransformDirection(Vector3.forward);
 		
-	        if (Physics.Raycast(fwd, dir, out hit, 3))
+	        if (Physics.Raycast(origin, dir, out hit, 3))
 	        {
 		            // Layer 15 is a valve to knock. This needs no particular weapon and spends
 		            // nothing. It sends a sync event with the valve's ID and plays doorSound on
@@ -1041,9 +1041,9 @@ public class CRWeaponPickUp : MonoBehaviour {
         {
             // This pass runs every fifth frame; at 60 frames per second, that is 12 times a
             // second. It uses the same origin, direction and 3-unit reach as the use ray.
-            tempPosForCheck = mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, mainCamera.camera.nearClipPlane));
+            originForCheck = mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width / 2, Screen.height / 2, mainCamera.camera.nearClipPlane));
             fwdForCheck = weaponCameraDirection.TransformDirection(Vector3.forward);
-            if (Physics.Raycast(tempPosForCheck, fwdForCheck, out hitForCheck, 3))
+            if (Physics.Raycast(originForCheck, fwdForCheck, out hitForCheck, 3))
             {
                 //valve
                 if (hitForCheck.collider.gameObject.layer == 15)
@@ -1052,23 +1052,23 @@ public class CRWeaponPickUp : MonoBehaviour {
                     // this object its own material instance, so other valves keep their colour.
                     // The valve tinted last goes back to grey first, in case the ray moved
                     // straight from one valve to another.
-                    if (tempGo1 != null && tempGo1.GetComponent<MeshRenderer>() != null)
-                        tempGo1.renderer.material.color = Color.grey;
-                    tempGo1 = hitForCheck.collider.gameObject;
+                    if (tintedValve != null && tintedValve.GetComponent<MeshRenderer>() != null)
+                        tintedValve.renderer.material.color = Color.grey;
+                    tintedValve = hitForCheck.collider.gameObject;
 
-                    if (tempGo1.GetComponent<MeshRenderer>() != null)
-                        tempGo1.renderer.material.color = Color.green;
+                    if (tintedValve.GetComponent<MeshRenderer>() != null)
+                        tintedValve.renderer.material.color = Color.green;
                 }
                 else
                 {
                     // Once the ray hits something else, the valve tinted last is set back to grey
                     // and forgotten.
-                    if (tempGo1 != null)
+                    if (tintedValve != null)
                     {
-                        if (tempGo1.GetComponent<MeshRenderer>() != null)
-                            tempGo1.renderer.material.color = Color.grey;
+                        if (tintedValve.GetComponent<MeshRenderer>() != null)
+                            tintedValve.renderer.material.color = Color.grey;
 
-                        tempGo1 = null;
+                        tintedValve = null;
                     }
                 }
 
@@ -1077,21 +1077,21 @@ public class CRWeaponPickUp : MonoBehaviour {
                 // Find returns null and this throws.
                 if (hitForCheck.collider.gameObject.layer == 16)
                 {
-                    if (tempGo2 != null && tempGo2.GetComponent<MeshRenderer>() != null)
-                        tempGo2.renderer.material.color = Color.grey;
-                    tempGo2 = hitForCheck.collider.gameObject.transform.Find("Box").gameObject;
+                    if (tintedValveSlot != null && tintedValveSlot.GetComponent<MeshRenderer>() != null)
+                        tintedValveSlot.renderer.material.color = Color.grey;
+                    tintedValveSlot = hitForCheck.collider.gameObject.transform.Find("Box").gameObject;
 
-                    if (tempGo2.GetComponent<MeshRenderer>() != null)
-                        tempGo2.renderer.material.color = Color.green;
+                    if (tintedValveSlot.GetComponent<MeshRenderer>() != null)
+                        tintedValveSlot.renderer.material.color = Color.green;
                 }
                 else
                 {
-                    if (tempGo2 != null)
+                    if (tintedValveSlot != null)
                     {
-                        if (tempGo2.GetComponent<MeshRenderer>() != null)
-                            tempGo2.renderer.material.color = Color.grey;
+                        if (tintedValveSlot.GetComponent<MeshRenderer>() != null)
+                            tintedValveSlot.renderer.material.color = Color.grey;
 
-                        tempGo2 = null;
+                        tintedValveSlot = null;
                     }
                 }
 
@@ -1099,21 +1099,21 @@ public class CRWeaponPickUp : MonoBehaviour {
                 if (hitForCheck.collider.gameObject.layer == 20)
                 {
                     // Bomb sites are tinted red through their "TNT_1" child, which must exist.
-                    if (tempGo3 != null && tempGo3.GetComponent<MeshRenderer>() != null)
-                        tempGo3.renderer.material.color = Color.grey;
-                    tempGo3 = hitForCheck.collider.gameObject.transform.Find("TNT_1").gameObject;
+                    if (tintedBombSite != null && tintedBombSite.GetComponent<MeshRenderer>() != null)
+                        tintedBombSite.renderer.material.color = Color.grey;
+                    tintedBombSite = hitForCheck.collider.gameObject.transform.Find("TNT_1").gameObject;
 
-                    if (tempGo3.GetComponent<MeshRenderer>() != null)
-                        tempGo3.renderer.material.color = Color.red;
+                    if (tintedBombSite.GetComponent<MeshRenderer>() != null)
+                        tintedBombSite.renderer.material.color = Color.red;
                 }
                 else
                 {
-                    if (tempGo3 != null)
+                    if (tintedBombSite != null)
                     {
-                        if (tempGo3.GetComponent<MeshRenderer>() != null)
-                            tempGo3.renderer.material.color = Color.grey;
+                        if (tintedBombSite.GetComponent<MeshRenderer>() != null)
+                            tintedBombSite.renderer.material.color = Color.grey;
 
-                        tempGo3 = null;
+                        tintedBombSite = null;
                     }
                 }
             }
@@ -1122,28 +1122,28 @@ public class CRWeaponPickUp : MonoBehaviour {
                 // Nothing within reach, so every remembered object is set back to grey. Objects
                 // are only restored on a checked frame, so a tint can outlast the crosshair by up
                 // to four frames.
-                if (tempGo1 != null)
+                if (tintedValve != null)
                 {
-                    if (tempGo1.GetComponent<MeshRenderer>() != null)
-                        tempGo1.renderer.material.color = Color.grey;
+                    if (tintedValve.GetComponent<MeshRenderer>() != null)
+                        tintedValve.renderer.material.color = Color.grey;
 
-                    tempGo1 = null;
+                    tintedValve = null;
                 }
 
-                if (tempGo2 != null)
+                if (tintedValveSlot != null)
                 {
-                    if (tempGo2.GetComponent<MeshRenderer>() != null)
-                        tempGo2.renderer.material.color = Color.grey;
+                    if (tintedValveSlot.GetComponent<MeshRenderer>() != null)
+                        tintedValveSlot.renderer.material.color = Color.grey;
 
-                    tempGo2 = null;
+                    tintedValveSlot = null;
                 }
 
-                if (tempGo3 != null)
+                if (tintedBombSite != null)
                 {
-                    if (tempGo3.GetComponent<MeshRenderer>() != null)
-                        tempGo3.renderer.material.color = Color.grey;
+                    if (tintedBombSite.GetComponent<MeshRenderer>() != null)
+                        tintedBombSite.renderer.material.color = Color.grey;
 
-                    tempGo3 = null;
+                    tintedBombSite = null;
                 }
             }
         }
