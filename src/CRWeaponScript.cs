@@ -275,8 +275,7 @@ public class CRWeaponScript : MonoBehaviour
 	{
 		// Puts the fire point at the screen centre on the near clip plane. The arrow spawned by
 		// initArrow starts from here.
-		Vector3 test2 = mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height/2, mainCamera.camera.nearClipPlane));
-		firePoint.position = test2;
+		firePoint.position = mainCamera.camera.ScreenToWorldPoint(new Vector3(Screen.width/2, Screen.height/2, mainCamera.camera.nearClipPlane));
 		
 	}
 	
@@ -382,10 +381,10 @@ public class CRWeaponScript : MonoBehaviour
 	/// </summary>
 	void damageOnline(string id, float floatdamage)
 	{
-		string[] recivierid = new string[1];
-		recivierid[0] = id;
+		string[] receiverIds = new string[1];
+		receiverIds[0] = id;
 		int damage = (int)floatdamage;
-		CRMultiplayerManager.mInstance.sendMessageToPeersAdapt(recivierid, "ExampleCharacter", 
+		CRMultiplayerManager.mInstance.sendMessageToPeersAdapt(receiverIds, "ExampleCharacter", 
 															"DamageToPlayerStrOnline", 
 															CRMultiplayerManager.mInstance.myPlayerInfo.mId + '@' + damage.ToString(),
 															false);
@@ -517,9 +516,9 @@ public class CRWeaponScript : MonoBehaviour
 		//Reset last shot
 		lastShot = Time.time;
 		
-		// Ammo is used up only while mEDoorOpenOrClose equals 1. In any other state, shots cost
+		// Ammo is used up only while mEDoorOpenOrClose is Open. In any other state, shots cost
 		// nothing.
-		if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 1) 
+		if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Open) 
 		{
 			bow.ammoCount--;
 		}
