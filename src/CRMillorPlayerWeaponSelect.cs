@@ -9,7 +9,7 @@ public class CRMillorPlayerWeaponSelect : MonoBehaviour
 {
 	public string weaponSelectName = string.Empty;
 
-	private string tempWeaponName;
+	private string lastWeaponName;
 	private GameObject hand;
 	private GameObject sword;
 	private GameObject bow;
@@ -70,7 +70,7 @@ public class CRMillorPlayerWeaponSelect : MonoBehaviour
         }
 
 		// Sets the starting weapon from the tag: cops hold the sword, robbers the bare hand.
-		// tempWeaponName records this so Update does not redo it.
+		// lastWeaponName records this so Update does not redo it.
 		if (this.gameObject.tag.Equals ("Cop")) { // 警察
 			sword.SetActive (true);
 			hand.SetActive (false);
@@ -79,7 +79,7 @@ public class CRMillorPlayerWeaponSelect : MonoBehaviour
 			ladder.SetActive (false);
 			valve.SetActive (false);
 			bomb.SetActive (false);
-			tempWeaponName = "sword";
+			lastWeaponName = "sword";
 		}
 
 		if (this.gameObject.tag.Equals ("Robber")) { // 强盗
@@ -90,7 +90,7 @@ public class CRMillorPlayerWeaponSelect : MonoBehaviour
 			ladder.SetActive (false);
 			valve.SetActive (false);
 			bomb.SetActive (false);
-			tempWeaponName = "hand";
+			lastWeaponName = "hand";
 		}
 	}
 	
@@ -99,10 +99,10 @@ public class CRMillorPlayerWeaponSelect : MonoBehaviour
     {
 		// Runs only when the name changes, so each new selection toggles the models once rather
 		// than every frame.
-		if (weaponSelectName != tempWeaponName) {
-			tempWeaponName = weaponSelectName;
+		if (weaponSelectName != lastWeaponName) {
+			lastWeaponName = weaponSelectName;
 
-			switch(tempWeaponName)
+			switch(lastWeaponName)
 			{
 			case "hand":
 				hand.SetActive (true);
@@ -167,7 +167,7 @@ public class CRMillorPlayerWeaponSelect : MonoBehaviour
 				valve.SetActive (false);
 			    bomb.SetActive (true);
 				break;
-			// An unknown name leaves the current models as they are. tempWeaponName still takes
+			// An unknown name leaves the current models as they are. lastWeaponName still takes
 			// the new value, so the same name is not tried again.
 			default:
 				break;
