@@ -226,7 +226,7 @@ public class CRWeaponScript : MonoBehaviour
 			//For bow
 			if(WeaponType == weaponType.BOW && canFire && !isReload)
 			{	
-				bowFIre();
+				bowFire();
 			}
 			
 			//For club
@@ -402,12 +402,12 @@ public class CRWeaponScript : MonoBehaviour
 	{	
 		if(fire && !isReload)//Fire
 		{
-			bowFIre();
+			bowFire();
 		}//End Fire
 	}//End Bow ChechInput
 	
 	//For bow: fire method
-	void bowFIre()//Begin Bow Fire method
+	void bowFire()//Begin Bow Fire method
 	{
 		//For check ammo, for no shot
 		if(bow.ammoCount == 0 || !canFire)
@@ -913,7 +913,7 @@ public class CRWeaponScript : MonoBehaviour
 		isReload = false;
 		//Can't fire
 		canFire = false;
-		// With canFire false, LateUpdate and bowFIre both refuse to attack until selectWeapon sets
+		// With canFire false, LateUpdate and bowFire both refuse to attack until selectWeapon sets
 		// it again.
 		canAim = false;
 		isReload = false;
