@@ -71,10 +71,10 @@ public class CRPlayer : MonoBehaviour
 		} 
 		else if (propNumber < 200) 
 		{
-			int iIndex = propNumber - 100;
-			if (iIndex < m_STPropsOther.Length)
+			int otherIndex = propNumber - 100;
+			if (otherIndex < m_STPropsOther.Length)
 			{
-				m_STPropsOther [iIndex].PropNum++;
+				m_STPropsOther [otherIndex].PropNum++;
 			}
 		}
 	}
@@ -216,11 +216,11 @@ public class CRPlayer : MonoBehaviour
 		// Looked up on every call by hierarchy path, so renaming any object on this path breaks
 		// player info updates.
 		goweaponmanager = transform.Find ("LookObject/Main Camera/Weapon Camera/WeaponManager").gameObject;
-		string WeaponName = goweaponmanager.GetComponent<CRWeaponManager>().SelectedWeapon.weaponName;
+		string weaponName = goweaponmanager.GetComponent<CRWeaponManager>().SelectedWeapon.weaponName;
 		CRHandheldStatus type = CRHandheldStatus.Hand;
 		// Any weapon name not listed, including the themed icon names such as "sword_N", reports
 		// as Hand.
-		switch (WeaponName) {
+		switch (weaponName) {
 		case "hand":
 			type = CRHandheldStatus.Hand;
 			break;
@@ -253,7 +253,7 @@ public class CRPlayer : MonoBehaviour
 	/// Copies local state into CRPlayerInfo for syncing. It also derives m_Playertype from mTeam,
 	/// so the team-based logic in Update follows whatever team was last written here.
 	/// </summary>
-	void WirteToPlayerInfo()
+	void WriteToPlayerInfo()
 	{
 
 		mPlayerInfo.mHp = m_Blood;
@@ -374,8 +374,8 @@ public class CRPlayer : MonoBehaviour
 
 			if(mInstance.m_Playertype == CRPlayerType.PlayerCop)
 			{
-				string mstr = "Jail is on fire! Jail break successfully!";
-				CRMultiplayerManager.mInstance.BroadcastMessageOnline(UtilityClass.StringWithColor(mstr, UtilityClass.ColorType.Red));
+				string msg = "Jail is on fire! Jail break successfully!";
+				CRMultiplayerManager.mInstance.BroadcastMessageOnline(UtilityClass.StringWithColor(msg, UtilityClass.ColorType.Red));
 			}
 		}
 	}
@@ -397,7 +397,7 @@ public class CRPlayer : MonoBehaviour
 			
 			else if (CRMultiplayerManager.mInstance.myPlayerInfo.mGameOverAnimationtType == CRGameOverAnimationType.GameOverBombExplosion)
 			{
-				DisplayJailDestoryAnimation();
+				DisplayJailDestroyAnimation();
 			}
 		}
 	}
@@ -410,15 +410,13 @@ public class CRPlayer : MonoBehaviour
 		m_ChangeCamera = true;
 	}
 	
-	void DisplayJailDestoryAnimation()
+	void DisplayJailDestroyAnimation()
 	{
 		GameObject.Find ("ExampleCharacter/LookObject/Main Camera/Weapon Camera").GetComponent<Camera>().enabled = false;
 		GameObject.Find ("ExampleCharacter/LookObject/Main Camera").GetComponent<Camera>().enabled = false;
 		GameObject.Find ("AnimationCamera/BombCamera").GetComponent<Camera>().enabled = true;
 		m_ChangeCamera = true;
 	}
-
-	private static Dictionary<string, int> dl;
 
 	private bool m_DisplayCopPortalButton = false;
 
@@ -463,7 +461,7 @@ public class CRPlayer : MonoBehaviour
 					}
 					else 
 					{
-						for (int j = m_Propslist.Count, k = 0; k < j; k++)
+						for (int count = m_Propslist.Count, k = 0; k < count; k++)
 						{
 							if (m_STProps[i].PropIconName == m_Propslist[k].PropIconName)
 							{
@@ -523,7 +521,7 @@ public class CRPlayer : MonoBehaviour
 			}
 			
 			// Death is handled once: the state moves to Null so these branches and
-			// WirteToPlayerInfo stop running.
+			// WriteToPlayerInfo stop running.
 			if (m_Lifestate == CRLifeState.Died)
 			{
 				if(m_Playertype == CRPlayerType.PlayerRobber)
@@ -558,7 +556,7 @@ public class CRPlayer : MonoBehaviour
 			}
 			else 
 			{
-				WirteToPlayerInfo ();
+				WriteToPlayerInfo ();
 			}
 			
 			//游戏结束，给出最终结果
@@ -615,13 +613,13 @@ public class CRPlayer : MonoBehaviour
 		if (CRGame.mInstance.m_Gamestate == CRGameState.Playing)
 		{
 			//解析命名格式
-			string[] sArray = damageInfo.Split('@');
+			string[] parts = damageInfo.Split('@');
 			int damageValue;
-			if (sArray.Length < 2 || !int.TryParse(sArray[1], out damageValue))
+			if (parts.Length < 2 || !int.TryParse(parts[1], out damageValue))
 			{
 				return;
 			}
-			string victimId = sArray[0];
+			string attackerId = parts[0];
 			
 			if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 1){
 				m_Blood -= damageValue;
@@ -846,17 +844,17 @@ public class CRPlayer : MonoBehaviour
 	/// </summary>
 	private void InstallBomb (CRPropType proptype)
     {
-		int prop = (int)proptype;
-		if (m_STProps [prop].PropNum > 0)
+		int propIndex = (int)proptype;
+		if (m_STProps [propIndex].PropNum > 0)
 		{
 			switch (proptype)
 			{
 			case CRPropType.PropBomb:
-				m_STProps[prop].PropNum--;
+				m_STProps[propIndex].PropNum--;
 				CRSynEvent.mInstance.GenBombInstall(true);
 				
-				string str = "Bomb is ready, it will explode in 15 seconds!";
-				CRMultiplayerManager.mInstance.BroadcastMessageOnline(UtilityClass.StringWithColor(str, UtilityClass.ColorType.Red));
+				string msg = "Bomb is ready, it will explode in 15 seconds!";
+				CRMultiplayerManager.mInstance.BroadcastMessageOnline(UtilityClass.StringWithColor(msg, UtilityClass.ColorType.Red));
 				break;
 			default:
 				break;
@@ -875,8 +873,8 @@ public class CRPlayer : MonoBehaviour
 		case CRPropType.PropBomb:
 			if(CRMultiplayerManager.mInstance.myGameInfo.BombOne == true)
 			{
-				string str = "Cop uninstall the bomb!";
-				CRMultiplayerManager.mInstance.BroadcastMessageOnline(UtilityClass.StringWithColor(str, UtilityClass.ColorType.Red));
+				string msg = "Cop uninstall the bomb!";
+				CRMultiplayerManager.mInstance.BroadcastMessageOnline(UtilityClass.StringWithColor(msg, UtilityClass.ColorType.Red));
 			}
 			
 			CRSynEvent.mInstance.GenBombInstall(false);
