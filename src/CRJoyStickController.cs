@@ -390,45 +390,45 @@ public class CRJoyStickController : MonoBehaviour
         }
     }
 
-    IEnumerator CrouchOver(float AcitionTime)
+    IEnumerator CrouchOver(float ActionTime)
     {
         // Fires two frames early, measured with the deltaTime at the moment the coroutine starts.
-        yield return new WaitForSeconds(AcitionTime - 2 * Time.deltaTime);
+        yield return new WaitForSeconds(ActionTime - 2 * Time.deltaTime);
         if (actionState == playerActionState.crouch)
             actionState = playerActionState.crouchComplete;
     }
 
-    IEnumerator DanceOver(float AcitionTime)
+    IEnumerator DanceOver(float ActionTime)
     {
-        yield return new WaitForSeconds(AcitionTime - 2 * Time.deltaTime);
+        yield return new WaitForSeconds(ActionTime - 2 * Time.deltaTime);
         if (actionState == playerActionState.dance)
             actionState = playerActionState.idle;
     }
 
-    IEnumerator HappyOver(float AcitionTime)
+    IEnumerator HappyOver(float ActionTime)
     {
-        yield return new WaitForSeconds(AcitionTime - 2 * Time.deltaTime);
+        yield return new WaitForSeconds(ActionTime - 2 * Time.deltaTime);
         if (actionState == playerActionState.happy)
             actionState = playerActionState.idle;
     }
 
-    IEnumerator PushupOver(float AcitionTime)
+    IEnumerator PushupOver(float ActionTime)
     {
-        yield return new WaitForSeconds(AcitionTime - 2 * Time.deltaTime);
+        yield return new WaitForSeconds(ActionTime - 2 * Time.deltaTime);
         if (actionState == playerActionState.pushup)
             actionState = playerActionState.pushupComplete;
     }
 
-    IEnumerator HugOver(float AcitionTime)
+    IEnumerator HugOver(float ActionTime)
     {
-        yield return new WaitForSeconds(AcitionTime - 2 * Time.deltaTime);
+        yield return new WaitForSeconds(ActionTime - 2 * Time.deltaTime);
         if (actionState == playerActionState.hug)
             actionState = playerActionState.hugComplete;
     }
 
-    IEnumerator SitdownOver(float AcitionTime)
+    IEnumerator SitdownOver(float ActionTime)
     {
-        yield return new WaitForSeconds(AcitionTime - 2 * Time.deltaTime);
+        yield return new WaitForSeconds(ActionTime - 2 * Time.deltaTime);
         if (actionState == playerActionState.sitDown)
             actionState = playerActionState.sitDownComplete;
     }
