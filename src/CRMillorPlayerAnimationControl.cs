@@ -16,7 +16,7 @@ public class CRMillorPlayerAnimationControl : MonoBehaviour
     public CRPlayerInfo pInfo;
     public GameObject arrow;
     private Transform firePoint;
-    private int i;
+    private int clipRoll;
 	// Use this for initialization
 	void Start () {
 		bodyAnimation = transform.Find("Capsule/handother").GetComponent<Animation>();
@@ -82,8 +82,8 @@ public class CRMillorPlayerAnimationControl : MonoBehaviour
 			if (!bodyAnimation.IsPlaying("Idle") && !bodyAnimation.IsPlaying("Idle_yotate"))
 			{
                 // Random.Range with ints excludes the maximum, so Idle_yotate plays 1 time in 50.
-                i = Random.Range(0, 50);
-                if (i > 0)
+                clipRoll = Random.Range(0, 50);
+                if (clipRoll > 0)
                 {
                     bodyAnimation.Play("Idle");
                     handAnimation.Play("Idle");
@@ -102,8 +102,8 @@ public class CRMillorPlayerAnimationControl : MonoBehaviour
                 if (crPlayerInfo.mTeam == CRTeamType.Robber)
                 {
                     // Only robbers get Walk_obscene, 1 time in 10.
-                    i = Random.Range(0, 10); 
-                    if (i > 0)
+                    clipRoll = Random.Range(0, 10); 
+                    if (clipRoll > 0)
                     {
                         bodyAnimation.Play("Walk");
                         handAnimation.Play("Walk");
