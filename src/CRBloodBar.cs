@@ -53,9 +53,9 @@ public class CRBloodBar : MonoBehaviour {
 		
 		// Moves the bar left by half the lost fraction so it shrinks toward its left edge. For
 		// example, 60 of 100 hp gives scale 0.6 and x -0.2, for a one-unit bar centred on zero.
-		float mDisPosX = -(1 - percent)/2.0f;
+		float offsetX = -(1 - percent)/2.0f;
 		
-		mBloodTransform.localPosition = new Vector3(mDisPosX, mBloodTransform.localPosition.y, mBloodTransform.localPosition.z);
+		mBloodTransform.localPosition = new Vector3(offsetX, mBloodTransform.localPosition.y, mBloodTransform.localPosition.z);
 		
 		mBloodTransform.localScale = new Vector3(percent, mBloodTransform.localScale.y, mBloodTransform.localScale.z);
 		

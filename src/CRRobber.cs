@@ -60,11 +60,11 @@ public class CRRobber : MonoBehaviour
 		}
 		// Lowers the mirrored position by 0.158 units, which puts the model slightly below the
 		// reported point.
-		Vector3 tmpPos = new Vector3(PlayerInfo.mPosition.x, PlayerInfo.mPosition.y-0.158f, PlayerInfo.mPosition.z);
+		Vector3 newPosition = new Vector3(PlayerInfo.mPosition.x, PlayerInfo.mPosition.y-0.158f, PlayerInfo.mPosition.z);
 		// Moves a fraction of the gap each frame instead of snapping. At 60 fps, 8 * 0.0167 is
 		// about 0.13 of the remaining distance. Above 8 / 0.125 s the factor exceeds 1 and Lerp
 		// clamps it, so the position snaps.
-		transform.position = Vector3.Lerp(transform.position, tmpPos, Time.deltaTime*8.0f);
+		transform.position = Vector3.Lerp(transform.position, newPosition, Time.deltaTime*8.0f);
 		// Rotation is copied directly with no smoothing.
 		transform.rotation = PlayerInfo.mBodyRotation;
 		setActionStatus();
