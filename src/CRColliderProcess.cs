@@ -74,7 +74,7 @@ public class CRColliderProcess : MonoBehaviour {
 				{
 					// Slot 6 of the prop array holds the bomb count; at least one bomb is needed
 					// to offer installing.
-					if(CRPlayer.mInstance.m_STProps[6].PropNum >= 1) // bomb number;
+					if(CRPlayer.mInstance.m_STProps[(int)CRPropType.PropBomb].PropNum >= 1) // bomb number;
 					{
 						string msg = "You enter into command center, you can install bomb now!";
 						CRMultiplayerManager.mInstance.AddMessageLacal(UtilityClass.StringWithColor(msg, UtilityClass.ColorType.Red));
