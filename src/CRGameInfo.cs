@@ -13,14 +13,14 @@ public class CRGameInfo : MonoBehaviour {
 		mInstance = this;
 		// Valves in the house start visible; valves under ValveStaticBox start hidden.
 		staticValves = new List<CRValve>(GameObject.Find("Skookum-house1").GetComponentsInChildren<CRValve>());
-		foreach (CRValve value in staticValves) {
-			value.isVisible = true;
+		foreach (CRValve valve in staticValves) {
+			valve.isVisible = true;
 		}
 
 		dynamicValves = new List<CRValve>(GameObject.Find("ValveStaticBox").GetComponentsInChildren<CRValve>());
 
-		foreach (CRValve value in dynamicValves) {
-			value.isVisible = false;
+		foreach (CRValve valve in dynamicValves) {
+			valve.isVisible = false;
 		}
 
 		probBoxs = new List<CRPropBox>(GameObject.Find("PropBoxs").GetComponentsInChildren<CRPropBox>());
@@ -147,9 +147,9 @@ public class CRGameInfo : MonoBehaviour {
 		string infoBombOne = string.Empty;
 
 		int i = 0;
-		foreach (CRValve value in staticValves) {
+		foreach (CRValve valve in staticValves) {
 			i++;
-			infoSV += (int)value.m_Doorvalvestate + "&" + BoolToInt(value.isVisible);
+			infoSV += (int)valve.m_Doorvalvestate + "&" + BoolToInt(valve.isVisible);
 			if (i< staticValves.Count)
 			{
 				infoSV += "_";
@@ -157,9 +157,9 @@ public class CRGameInfo : MonoBehaviour {
 		}
 
 		i = 0;
-		foreach (CRValve value in dynamicValves) {
+		foreach (CRValve valve in dynamicValves) {
 			i++;
-			infoDV += (int)value.m_Doorvalvestate + "&" + BoolToInt(value.isVisible);
+			infoDV += (int)valve.m_Doorvalvestate + "&" + BoolToInt(valve.isVisible);
 			if (i< dynamicValves.Count)
 			{
 				infoDV += "_";
@@ -168,9 +168,9 @@ public class CRGameInfo : MonoBehaviour {
 
 
 		i = 0;
-		foreach (CRLadder value in dynamicLadders) {
+		foreach (CRLadder ladder in dynamicLadders) {
 			i++;
-			infoDL += (BoolToInt(value.isVisible));
+			infoDL += (BoolToInt(ladder.isVisible));
 			if (i< dynamicLadders.Count)
 			{
 				infoDL += "_";
@@ -178,9 +178,9 @@ public class CRGameInfo : MonoBehaviour {
 		}
 
 		i = 0;
-		foreach (CRPropBox value in probBoxs) {
+		foreach (CRPropBox box in probBoxs) {
 			i++;
-			infoPB += (int)value.PropBoxLifeState;
+			infoPB += (int)box.PropBoxLifeState;
 			if (i< probBoxs.Count)
 			{
 				infoPB += "_";
@@ -188,9 +188,9 @@ public class CRGameInfo : MonoBehaviour {
 		}
 
 		i = 0;
-		foreach (CRDoor value in doors) {
+		foreach (CRDoor door in doors) {
 			i++;
-			infoDR += (int)value.m_Doorstate;
+			infoDR += (int)door.m_Doorstate;
 			if (i< doors.Count)
 			{
 				infoDR += "_";
@@ -246,63 +246,63 @@ public class CRGameInfo : MonoBehaviour {
 		string[] arrPROP = recvPR == string.Empty ? new string[0] : recvPR.Split('_');
 
 		int i = 0;
-		foreach (CRValve value in staticValves) {
-			string[] temp = arrSV[i].Split('&');
-			value.m_Doorvalvestate = (CRDoorValveState)int.Parse(temp[0]);
-			value.isVisible = IntToBool(int.Parse(temp[1]));
+		foreach (CRValve valve in staticValves) {
+			string[] fields = arrSV[i].Split('&');
+			valve.m_Doorvalvestate = (CRDoorValveState)int.Parse(fields[0]);
+			valve.isVisible = IntToBool(int.Parse(fields[1]));
 			i++;
 		}
 		
 		i = 0;
-		foreach (CRValve value in dynamicValves) {
+		foreach (CRValve valve in dynamicValves) {
 
-			string[] temp = arrDV[i].Split('&');
-			value.m_Doorvalvestate = (CRDoorValveState)int.Parse(temp[0]);
-			value.isVisible =  IntToBool(int.Parse(temp[1]));
+			string[] fields = arrDV[i].Split('&');
+			valve.m_Doorvalvestate = (CRDoorValveState)int.Parse(fields[0]);
+			valve.isVisible =  IntToBool(int.Parse(fields[1]));
 			i++;
 		}
 		
 		i = 0;
-		foreach (CRLadder value in dynamicLadders) {
-			value.isVisible =IntToBool(int.Parse(arrDL[i]));
+		foreach (CRLadder ladder in dynamicLadders) {
+			ladder.isVisible =IntToBool(int.Parse(arrDL[i]));
 			i++;
 		}
 		
 		i = 0;
-		foreach (CRPropBox value in probBoxs) {
-			value.PropBoxLifeState = (CRLifeState)int.Parse(arrPB[i]);
+		foreach (CRPropBox box in probBoxs) {
+			box.PropBoxLifeState = (CRLifeState)int.Parse(arrPB[i]);
 			i++;
 		}
 		
 		i = 0;
-		foreach (CRDoor value in doors) {
-			value.m_Doorstate = (CRDoorState)int.Parse(arrDR[i]);
+		foreach (CRDoor door in doors) {
+			door.m_Doorstate = (CRDoorState)int.Parse(arrDR[i]);
 			i++;
 		}
 
-		List<int> tempList = new List<int>();
+		List<int> toRemove = new List<int>();
 		// Removes every local prop whose dynamic index is missing from the received list.
 		for(int j = 0;j < props.Count;j ++)
 		{
-			bool canSave = true;
+			bool missing = true;
 			for (int w = 0;w < arrPROP.Length;w++)
 			{
-				string[] k = arrPROP[w].Split('&');
-				if ( int.Parse(k[0]) == props[j].m_DynamicIndex)
+				string[] fields = arrPROP[w].Split('&');
+				if ( int.Parse(fields[0]) == props[j].m_DynamicIndex)
 				{
-					canSave = false;
+					missing = false;
 					break;
 				}
 			}
-			if (canSave)
+			if (missing)
 			{
-				tempList.Add(j);
+				toRemove.Add(j);
 			}
 		}
 		// Removal goes from the highest index down so the earlier stored indices still point at
 		// the right props.
-		tempList.Reverse();
-		foreach (int j in tempList)
+		toRemove.Reverse();
+		foreach (int j in toRemove)
 		{
 			GameObject obj = props[j].gameObject;
 			props.Remove(props[j]);
@@ -310,16 +310,16 @@ public class CRGameInfo : MonoBehaviour {
 		}
 		for(int j = 0;j < arrPROP.Length;j ++)
 		{
-			string[] k = arrPROP[j].Split('&');
+			string[] fields = arrPROP[j].Split('&');
 			bool haveProp = false;
 			for (int w = 0;w < props.Count;w++)
 			{
-				if ( int.Parse(k[0]) == props[w].m_DynamicIndex)
+				if ( int.Parse(fields[0]) == props[w].m_DynamicIndex)
 				{
 					haveProp = true;
-					props[w].transform.rotation = CRMultiplayerManager.ParseQuaternion(k[3]);
+					props[w].transform.rotation = CRMultiplayerManager.ParseQuaternion(fields[3]);
 
-					props[w].transform.position = CRMultiplayerManager.ParseVector3(k[1]);
+					props[w].transform.position = CRMultiplayerManager.ParseVector3(fields[1]);
 					break;
 				}
 			}
@@ -328,8 +328,8 @@ public class CRGameInfo : MonoBehaviour {
 			// sent rotation applies only to props that already exist.
 			if (!haveProp)
 			{
-				CRPropType type = (CRPropType)int.Parse(k[2]);
-				Vector3 pos = CRMultiplayerManager.ParseVector3(k[1]);
+				CRPropType type = (CRPropType)int.Parse(fields[2]);
+				Vector3 pos = CRMultiplayerManager.ParseVector3(fields[1]);
 				GameObject obj = null;
 				switch (type) {
 				case CRPropType.PropClub:
@@ -358,7 +358,7 @@ public class CRGameInfo : MonoBehaviour {
 				}
 				if (obj!=null)
 				{
-					obj.GetComponent<CRProp>().m_DynamicIndex = int.Parse(k[0]);
+					obj.GetComponent<CRProp>().m_DynamicIndex = int.Parse(fields[0]);
 					props.Add(obj.GetComponent<CRProp>());
 				}
 			}
