@@ -54,8 +54,8 @@ public class CRSpwanProp : MonoBehaviour
 						GameObject propLadder = Instantiate (goPropLadder, genPosition, Quaternion.identity) as GameObject;
 						CRSynEvent.mInstance.GenPropCreateEvent (propLadder.GetComponent <CRProp>());
 						genPosition = getRandomPropPosition ();
-						GameObject goVavle = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
-						CRSynEvent.mInstance.GenPropCreateEvent (goVavle.GetComponent <CRProp>());
+						GameObject goValve = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
+						CRSynEvent.mInstance.GenPropCreateEvent (goValve.GetComponent <CRProp>());
 						genPosition = getRandomPropPosition ();
 						GameObject goSword = Instantiate (goPropSword, genPosition, Quaternion.identity) as GameObject;
 						CRSynEvent.mInstance.GenPropCreateEvent (goSword.GetComponent <CRProp>());
@@ -69,8 +69,8 @@ public class CRSpwanProp : MonoBehaviour
 						GameObject goLadder3 = Instantiate (goPropLadder, genPosition, Quaternion.identity) as GameObject;
 						CRSynEvent.mInstance.GenPropCreateEvent (goLadder3.GetComponent <CRProp>());
 						genPosition = getRandomPropPosition ();
-						GameObject goVavle2 = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
-						CRSynEvent.mInstance.GenPropCreateEvent (goVavle2.GetComponent <CRProp>());
+						GameObject goValve2 = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
+						CRSynEvent.mInstance.GenPropCreateEvent (goValve2.GetComponent <CRProp>());
 						genPosition = getRandomPropPosition ();
 						GameObject goClub2 = Instantiate (goPropClub, genPosition, Quaternion.identity) as GameObject;
 						CRSynEvent.mInstance.GenPropCreateEvent (goClub2.GetComponent <CRProp>());
@@ -93,8 +93,8 @@ public class CRSpwanProp : MonoBehaviour
 						GameObject goLadder7 = Instantiate (goPropLadder, genPosition, Quaternion.identity) as GameObject;
 						CRSynEvent.mInstance.GenPropCreateEvent (goLadder7.GetComponent <CRProp>());
 						genPosition = getRandomPropPosition ();
-						GameObject goVavle7 = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
-						CRSynEvent.mInstance.GenPropCreateEvent (goVavle7.GetComponent <CRProp>());
+						GameObject goValve7 = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
+						CRSynEvent.mInstance.GenPropCreateEvent (goValve7.GetComponent <CRProp>());
 						genPosition = getRandomPropPosition ();
 						GameObject goClub7 = Instantiate (goPropClub, genPosition, Quaternion.identity) as GameObject;
 						CRSynEvent.mInstance.GenPropCreateEvent (goClub7.GetComponent <CRProp>());
@@ -273,8 +273,8 @@ public class CRSpwanProp : MonoBehaviour
 		// start.
 		if (m_PropValveReference < 5) {
 			Vector3 genPosition = getRandomValvePosition ();
-			GameObject goBomb = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
-			CRSynEvent.mInstance.GenPropCreateEvent(goBomb.GetComponent <CRProp>());
+			GameObject goValve = Instantiate (goPropValve, genPosition, Quaternion.identity) as GameObject;
+			CRSynEvent.mInstance.GenPropCreateEvent(goValve.GetComponent <CRProp>());
 			m_PropValveReference++;
 				}
 	}
