@@ -1,9 +1,7 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class CRPortal : MonoBehaviour
 {
-	private static Dictionary<string, int> dm;
 
 	void Start (){}
 
@@ -38,8 +36,8 @@ public class CRPortal : MonoBehaviour
 		Vector3 resultPosition = GameObject.Find ("SpawnPosition/PotalPosition/ToHallPosition/ToHallPosition1").transform.position;
 		// Random.Range with int arguments excludes the maximum, so this picks 1 to 6, one for each
 		// hall point.
-		int judgement = Random.Range (1, 7);
-		switch (judgement) {
+		int pointNumber = Random.Range (1, 7);
+		switch (pointNumber) {
 		case 1:
 			resultPosition = GameObject.Find ("SpawnPosition/PotalPosition/ToHallPosition/ToHallPosition1").transform.position;
 			break;
@@ -68,8 +66,8 @@ public class CRPortal : MonoBehaviour
 	{
 		Vector3 resultPosition = GameObject.Find ("SpawnPosition/PotalPosition/ToBoatPosition/ToBoatPosition1").transform.position;
 		// Picks 1 to 4, with the maximum excluded.
-		int judgement = Random.Range (1, 5);
-		switch (judgement) {
+		int pointNumber = Random.Range (1, 5);
+		switch (pointNumber) {
 		case 1:
 			resultPosition = GameObject.Find ("SpawnPosition/PotalPosition/ToBoatPosition/ToBoatPosition1").transform.position;
 			break;
