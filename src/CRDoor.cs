@@ -65,7 +65,7 @@ public class CRDoor : MonoBehaviour {
 		}
 	}
 	
-	IEnumerator WaitForExcute(int seconds)  
+	IEnumerator WaitForExecute(int seconds)  
 	{  
 		yield return new WaitForSeconds(seconds);
 		this.DoorClose ();
