@@ -131,7 +131,7 @@ public class CRGame : MonoBehaviour {
 		Application.LoadLevel (Application.loadedLevel);
 	}
 
-	void RestartWithNoWaitation()
+	void RestartWithoutWaiting()
 	{
 		CRMultiplayerManager.mInstance.isRestartNewRound = true;
 		Application.LoadLevel (Application.loadedLevel);
@@ -194,21 +194,21 @@ public class CRGame : MonoBehaviour {
 		// screen.
 		if(this.bStartButton)
 		{
-			this.RestartWithNoWaitation();
+			this.RestartWithoutWaiting();
 		}
 		else
 		{
 			UIMenuDirectorExt.mInstance.CRDiePanelPushEvent();
-			int intwinorlose = CRMultiplayerManager.mInstance.myPlayerInfo.mWinOrLose;
+			int winOrLose = CRMultiplayerManager.mInstance.myPlayerInfo.mWinOrLose;
 			// 0 is a win and is the only case counted in the victory total; values other than 0 or
 			// 1 show no result.
-			if (intwinorlose == 0) {
+			if (winOrLose == 0) {
 				UserDataController.AddOneVictoryRoundNum();
 				this.stopSynData ();
 				UIMenuDirectorExt.mInstance.CRGameOverEvent (0);
 				this.m_Gamestate = CRGameState.GameOver;
 				this.playWinAudio ();
-			} else if (intwinorlose == 1) {
+			} else if (winOrLose == 1) {
 				this.stopSynData ();
 				UIMenuDirectorExt.mInstance.CRGameOverEvent (1);
 				this.m_Gamestate = CRGameState.GameOver;
@@ -222,7 +222,7 @@ public class CRGame : MonoBehaviour {
 		// Runs once: when the manager reports 0, the entrance is moved to its spawn position.
 		if(!this.bDisplayEdoor)
 		{
-			if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 0)
+			if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Close)
 			{
 				this.goEntranceDoor.transform.position = this.entranceDoorPosition;
 				this.bDisplayEdoor = true;
@@ -234,7 +234,7 @@ public class CRGame : MonoBehaviour {
 		{
 			// Runs once: when the manager reports 1, the local player's props are reset and the
 			// player is placed at the spawn for their role.
-			if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 1)
+			if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Open)
 			{
 				if(CRPlayer.mInstance.m_Playertype == CRPlayerType.PlayerCop)
 				{
