@@ -295,9 +295,9 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 
 		if (mEDoorOpenOrClose == -1 && AllPlayersAre(CRConnectStatus.WaitForOtherPlayers))
 		{
-			mEDoorOpenOrClose = 0;
+			mEDoorOpenOrClose = (int)DoorOpenOrClose.Close;
 		}
-		if (mEDoorOpenOrClose == 1)
+		if (mEDoorOpenOrClose == (int)DoorOpenOrClose.Open)
 		{
 			mGameRoundTimeRest = Mathf.Max(0f, mGameRoundTimeRest - Time.deltaTime);
 		}
@@ -305,7 +305,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 		{
 			mAllIsGameEnd = AllPlayersAre(CRConnectStatus.EndGame);
 		}
-		if (myPlayerInfo.mServerOrClient == CRServerOrClient.Server && mEDoorOpenOrClose == 1 && !mBoatSent
+		if (myPlayerInfo.mServerOrClient == CRServerOrClient.Server && mEDoorOpenOrClose == (int)DoorOpenOrClose.Open && !mBoatSent
 			&& IsCaptainReady() && IsPilotReady())
 		{
 			mBoatSent = true;
@@ -393,7 +393,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 	/// </summary>
 	public void SetEntranceDoorState(bool open)
 	{
-		int door = open ? 1 : 0;
+		int door = open ? (int)DoorOpenOrClose.Open : (int)DoorOpenOrClose.Close;
 		if (mEDoorOpenOrClose == door)
 		{
 			return;
