@@ -233,17 +233,17 @@ public class CRSynEvent : MonoBehaviour
 	/// <summary>
 	/// A prop already known (from the Server's state) is not created twice.
 	/// </summary>
-	void CreateProp(string[] c)
+	void CreateProp(string[] fields)
 	{
-		int index = int.Parse(c[0]);
+		int index = int.Parse(fields[0]);
 		CRGameInfo info = CRGameInfo.mInstance;
 		if (FindProp(index) != null)
 		{
 			return;
 		}
-		CRProp prop = info.CreateAPropObj((CRPropType)int.Parse(c[1]), CRMultiplayerManager.ParseVector3(c[2]));
-		prop.transform.rotation = CRMultiplayerManager.ParseQuaternion(c[3]);
-		prop.m_Propstate = (CRPropState)int.Parse(c[4]);
+		CRProp prop = info.CreateAPropObj((CRPropType)int.Parse(fields[1]), CRMultiplayerManager.ParseVector3(fields[2]));
+		prop.transform.rotation = CRMultiplayerManager.ParseQuaternion(fields[3]);
+		prop.m_Propstate = (CRPropState)int.Parse(fields[4]);
 		prop.m_DynamicIndex = index;
 		info.props.Add(prop);
 		if (info.PropDynamicIndexCount <= index)
