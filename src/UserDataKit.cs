@@ -57,11 +57,11 @@ public class UserDataKit : MonoBehaviour {
 	/// </summary>
 	public static bool SubCoins(int coins)
 	{	
-		int Temp = GetCoins();
+		int balance = GetCoins();
 		
-		if(Temp >= coins)
+		if(balance >= coins)
 		{		
-			PlayerPrefs.SetInt("GameCoins", Temp - coins);
+			PlayerPrefs.SetInt("GameCoins", balance - coins);
 			return true;
 		}	
 		else
@@ -73,28 +73,28 @@ public class UserDataKit : MonoBehaviour {
 	/// <summary>
 	/// Each level is saved under its weapon's key. Nil and unknown types are ignored.
 	/// </summary>
-	public static void SetWeaponLevel(Weapon_Type type, int iTemp)
+	public static void SetWeaponLevel(Weapon_Type type, int level)
 	{
 		switch(type)
 		{
 			case Weapon_Type.AK:
 			{
-				PlayerPrefs.SetInt("AK", iTemp);
+				PlayerPrefs.SetInt("AK", level);
 			}
 			break;	
 			case Weapon_Type.Deagle:
 			{
-				PlayerPrefs.SetInt("Deagle", iTemp);
+				PlayerPrefs.SetInt("Deagle", level);
 			}
 			break;	
 			case Weapon_Type.M4:
 			{
-				PlayerPrefs.SetInt("M4", iTemp);
+				PlayerPrefs.SetInt("M4", level);
 			}
 			break;	
 			case Weapon_Type.Rifle:
 			{
-				PlayerPrefs.SetInt("Rifle", iTemp);
+				PlayerPrefs.SetInt("Rifle", level);
 			}
 			break;
 			default:
