@@ -22,9 +22,9 @@ public class UIStoreDirector : MonoBehaviour {
 	/// shorter list can push curSkinId past the end.
 	/// </summary>
 	private const int skinNum = 28;
-	private string[] skinNameList = new string[28];
-	public Material[] hatSkin = new Material[28];
-	public Material[] bodySkin = new Material[28];
+	private string[] skinNameList = new string[skinNum];
+	public Material[] hatSkin = new Material[skinNum];
+	public Material[] bodySkin = new Material[skinNum];
 	
 	private const int themeNum = 3;
 	private PurchasableItem[] items;
@@ -98,7 +98,7 @@ public class UIStoreDirector : MonoBehaviour {
 	public GameObject				equipPageBtn;
 	
 	public GameObject				themeTextrue;
-	public Texture2D[] themeTextrueArray = new Texture2D[3];
+	public Texture2D[] themeTextrueArray = new Texture2D[themeNum];
 	public CRThemeType[] 			themeAll;
 	public GameObject				unlockThemeBtn;
 	public int						curThemeIndex = 0;			
@@ -186,7 +186,7 @@ public class UIStoreDirector : MonoBehaviour {
 	/// </summary>
 	public void SkinSetUnlockBtnPressed()
 	{
-		bool ret = false;
+		bool succeeded = false;
 		if(!gSkinItemInfo[curSkinId].mIsEnabled)
 		{
 			// Compares coins only; the coins are never taken here. This relies on EnableSkinByName
@@ -217,8 +217,8 @@ public class UIStoreDirector : MonoBehaviour {
 			}
 			else
 			{
-				ret = GrowthManagerKit.EnableSkinByName(skinNameList[curSkinId]);
-				if(ret)
+				succeeded = GrowthManagerKit.EnableSkinByName(skinNameList[curSkinId]);
+				if(succeeded)
 				{
 					// GetSkinData resets curSkinId to the equipped skin, so the browsed id is
 					// saved and restored to keep the view on the skin just unlocked. SetSkinData
@@ -235,8 +235,8 @@ public class UIStoreDirector : MonoBehaviour {
 		}	
 		else
 		{
-			ret = GrowthManagerKit.SetCurSettedSkin(skinNameList[curSkinId]);
-			if(ret)
+			succeeded = GrowthManagerKit.SetCurSettedSkin(skinNameList[curSkinId]);
+			if(succeeded)
 			{
 				// The equipped id is set before the reload so SetSkinData shows "Equipped" and
 				// disables the button.
@@ -479,15 +479,15 @@ public class UIStoreDirector : MonoBehaviour {
 	/// </summary>
 	public void LeftPackBtnPressed()
 	{
-		bool ret = true;
+		bool unlocked = true;
 		curThemeIndex--;
 		if(curThemeIndex < 0)
 		{
 			curThemeIndex = 2;
 		}
 		themeTextrue.transform.GetComponent<UITexture>().mainTexture = themeTextrueArray[curThemeIndex];
-		ret = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
-		if(ret)
+		unlocked = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
+		if(unlocked)
 		{
 			unlockThemeBtn.SetActive(false);
 		}
@@ -508,15 +508,15 @@ public class UIStoreDirector : MonoBehaviour {
 	
 	public void RightPackBtnPressed()
 	{
-		bool ret = true;
+		bool unlocked = true;
 		curThemeIndex++;
 		if(curThemeIndex > 2)
 		{
 			curThemeIndex = 0;
 		}
 		themeTextrue.transform.GetComponent<UITexture>().mainTexture = themeTextrueArray[curThemeIndex];
-		ret = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
-		if(ret)
+		unlocked = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
+		if(unlocked)
 		{
 			unlockThemeBtn.SetActive(false);
 		}
@@ -684,9 +684,9 @@ public class UIStoreDirector : MonoBehaviour {
 		body5.transform.renderer.material = bodyMat;
 		body6.transform.renderer.material = bodyMat;
 	}
-	void setMaterial(int iTemp)
+	void setMaterial(int skinId)
 	{
-        ChangeMaterial(hatSkin[iTemp], bodySkin[iTemp]);
+        ChangeMaterial(hatSkin[skinId], bodySkin[skinId]);
 	}
 	
 	void ActivateWebView()
@@ -694,7 +694,7 @@ public class UIStoreDirector : MonoBehaviour {
 		WebMediator.LoadUrl("https://minecraft.net/login");
 		// Leaves a top strip of one seventh of the screen height uncovered, where the close button
 		// sits. For example, 1280 / 7 gives 182 pixels.
-		WebMediator.SetMargin((int)0, Screen.height / 7, (int)0, (int)0);
+		WebMediator.SetMargin(0, Screen.height / 7, 0, 0);
 		WebMediator.Show();
 	}
 
