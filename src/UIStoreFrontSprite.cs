@@ -55,11 +55,11 @@ public class UIStoreFrontSprite : MonoBehaviour {
 		
 	}
 	
-	void OnUpgrade(UserDataKit.Weapon_Type mtag)
+	void OnUpgrade(UserDataKit.Weapon_Type type)
 	{
 		Debug.Log("OnUpgrade");
 		// Only remembers the choice; coins are taken when the confirm dialog reports OK.
-		wType = mtag;		
+		wType = type;		
 	}
 	
 	void OnVerifyOK()
