@@ -31,10 +31,10 @@ public class UIStoreDirector : MonoBehaviour {
     public GameObject scrollViewCamera;
     public GameObject coinScrollViewCamera;
 	
-	private GameObject cionPanel;
+	private GameObject coinPanel;
 	private GameObject scrollView;
 	private GameObject upgradeTipsPanel;
-	private GameObject cionScrollView;
+	private GameObject coinScrollView;
 	
 	private GameObject coinPageBtn;
 	
@@ -257,13 +257,13 @@ public class UIStoreDirector : MonoBehaviour {
 		{
 			roleModel.SetActive(true);
 		}
-		if(cionScrollView != null)
+		if(coinScrollView != null)
 		{
-			cionScrollView.SetActive(false);
+			coinScrollView.SetActive(false);
 		}
-		if(cionPanel != null)
+		if(coinPanel != null)
 		{
-			cionPanel.SetActive(false);
+			coinPanel.SetActive(false);
 		}
 		if(equipPagePanel != null)
 		{
@@ -284,13 +284,13 @@ public class UIStoreDirector : MonoBehaviour {
 
 	public void CoinPageBtnPressed()
 	{
-		if(cionScrollView != null)
+		if(coinScrollView != null)
 		{
-			cionScrollView.SetActive(true);
+			coinScrollView.SetActive(true);
 		}
-		if(cionPanel != null)
+		if(coinPanel != null)
 		{
-			cionPanel.SetActive(true);
+			coinPanel.SetActive(true);
 		}
 		if(skinTipPanel != null)
 		{
@@ -325,13 +325,13 @@ public class UIStoreDirector : MonoBehaviour {
 
 	public void EquipPageBtnPressed()
 	{
-		if(cionScrollView != null)
+		if(coinScrollView != null)
 		{
-			cionScrollView.SetActive(false);
+			coinScrollView.SetActive(false);
 		}
-		if(cionPanel != null)
+		if(coinPanel != null)
 		{
-			cionPanel.SetActive(false);
+			coinPanel.SetActive(false);
 		}
 		if(skinTipPanel != null)
 		{
@@ -546,8 +546,8 @@ public class UIStoreDirector : MonoBehaviour {
 		InitThemeData();
 		WebMediator.Install();
 		
-        cionScrollView = GameObject.Find("View UI(Coins)");
-        cionPanel = GameObject.Find("Panel(Coins)");
+        coinScrollView = GameObject.Find("View UI(Coins)");
+        coinPanel = GameObject.Find("Panel(Coins)");
         scrollView = GameObject.Find("View UI");
         upgradeTipsPanel = GameObject.Find("Panel(UpgradeTips)");
 		coinPageBtn = GameObject.Find ("Image Button(CoinPage)");
@@ -582,13 +582,13 @@ public class UIStoreDirector : MonoBehaviour {
 			skinPageBtn.GetComponentInChildren<UISprite>().spriteName = "ProfileInfo_S";
         }
 
-        if(cionScrollView != null)
+        if(coinScrollView != null)
 		{
-			cionScrollView.SetActive(false);
+			coinScrollView.SetActive(false);
 		}
-        if(cionPanel != null)
+        if(coinPanel != null)
 		{
-			cionPanel.SetActive(false);
+			coinPanel.SetActive(false);
 		}		
 		
 		if(upgradeTipsPanel != null)
