@@ -32,7 +32,7 @@ public class MapSelectButtonEvent : MonoBehaviour
 		WWMaxTimeSub,
 	}
 
-	public UnityEngine.Texture2D[] mGuideTexture;
+	public Texture2D[] mGuideTexture;
 
 	public MapSelectButtonEvent.ButtonName buttonName;
 
@@ -78,37 +78,37 @@ public class MapSelectButtonEvent : MonoBehaviour
 {
 			// Guide textures must be named with the page number after the first underscore; a name
 			// without one makes Split index out of range.
-			string text = GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture.name;
-            int num = int.Parse(text.Split(new char[]{'_'})[1]);
+			string textureName = GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture.name;
+            int page = int.Parse(textureName.Split(new char[]{'_'})[1]);
 			// Two pages wrap around: back from page 1 goes to page 2.
-			if (num == 1)
+			if (page == 1)
 			{
-				num = 2;
+				page = 2;
 			}
 			else
 			{
-				num--;
+				page--;
 			}
 			// Page numbers are 1-based, so page n is mGuideTexture[n - 1]; the array needs at
 			// least two entries.
-			GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture = this.mGuideTexture[num - 1];
+			GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture = this.mGuideTexture[page - 1];
 			GameObject.Find("GuideTexture").GetComponent<UITexture>().MarkAsChanged();
 			break;
 }
 		case MapSelectButtonEvent.ButtonName.GuideNext:
 {
-			string text2 = GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture.name;
-            int num2 = int.Parse(text2.Split(new char[]{'_'})[1]);
+			string textureName = GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture.name;
+            int page = int.Parse(textureName.Split(new char[]{'_'})[1]);
 			// Forward from page 2 wraps to page 1.
-			if (num2 == 2)
+			if (page == 2)
 			{
-				num2 = 1;
+				page = 1;
 			}
 			else
 			{
-				num2++;
+				page++;
 			}
-			GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture = this.mGuideTexture[num2 - 1];
+			GameObject.Find("GuideTexture").GetComponent<UITexture>().mainTexture = this.mGuideTexture[page - 1];
 			GameObject.Find("GuideTexture").GetComponent<UITexture>().MarkAsChanged();
 			break;
 }
