@@ -122,10 +122,10 @@ public class MultiplayerSelectDirector : Photon.MonoBehaviour
 	/// Shows exactly one of the choice, local, online and loading roots. Tweens are reset first so
 	/// panels do not reopen half faded.
 	/// </summary>
-	public void ToSubScene(MSD_SubScene subS)
+	public void ToSubScene(MSD_SubScene subScene)
 	{
 		ResetAllTween();
-		switch(subS)
+		switch(subScene)
 		{
 			case MSD_SubScene.Choice:
 				// Returning to the choice screen leaves the online session and clears the room
@@ -180,10 +180,10 @@ public class MultiplayerSelectDirector : Photon.MonoBehaviour
 		}
 	}
 	
-	public void ToSubSceneInWorldWide(MSD_SubSceneInWorldWide subS)
+	public void ToSubSceneInWorldWide(MSD_SubSceneInWorldWide subScene)
 	{
 		ResetAllTween();
-		switch(subS)
+		switch(subScene)
 		{
 			case MSD_SubSceneInWorldWide.RoomChoice:
 				
@@ -395,15 +395,15 @@ public class MultiplayerSelectDirector : Photon.MonoBehaviour
 		ToSubScene(MSD_SubScene.Loading);
 		// These keys are passed with the room so they show up in lobby listings; "map" and
 		// "roundtime" are read back when another player joins.
-		string[] str = new string[3];
-		str[0]= "map";
-		str[1] = "version";
-		str[2] = "roundtime";
-		Hashtable _ht = new Hashtable() {{"map", mCurWWMapSelect}};
-		_ht.Add("version", UserDataController.GetStrVersion());
+		string[] lobbyKeys = new string[3];
+		lobbyKeys[0]= "map";
+		lobbyKeys[1] = "version";
+		lobbyKeys[2] = "roundtime";
+		Hashtable roomProperties = new Hashtable() {{"map", mCurWWMapSelect}};
+		roomProperties.Add("version", UserDataController.GetStrVersion());
 		// Stored as a string because joiners parse it with int.Parse.
-		_ht.Add("roundtime",mWWMaxRoundTime.ToString());
-		PhotonNetwork.CreateRoom(UserDataController.GetMyRoomName(), true, true, mWWMaxPlayersNum, _ht, str);
+		roomProperties.Add("roundtime",mWWMaxRoundTime.ToString());
+		PhotonNetwork.CreateRoom(UserDataController.GetMyRoomName(), true, true, mWWMaxPlayersNum, roomProperties, lobbyKeys);
 		PhotonNetwork.playerName = PlayerPrefs.GetString("LocalMultiplayerNickName","New Player");
 		StopAllCoroutines();
 		StartCoroutine( WWRoomCreateTimeOutChk() );
