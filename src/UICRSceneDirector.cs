@@ -72,24 +72,24 @@ public class UICRSceneDirector : MonoBehaviour
 		}
 	}
 	
-	public void ShowTransmitBtnEvent(bool bTemp)
+	public void ShowTransmitBtnEvent(bool show)
 	{
 		if(transmitBtn != null)
 		{
-			transmitBtn.gameObject.SetActive(bTemp);
+			transmitBtn.gameObject.SetActive(show);
 		}
 	}
 	
-	public void UpdateBombNum(int iTemp)
+	public void UpdateBombNum(int bombNum)
 	{
-		Debug.Log("UpdateBombNum: " + iTemp);
+		Debug.Log("UpdateBombNum: " + bombNum);
 		
 		// Zero or a negative count hides the bomb button instead of showing "0".
-		if(iTemp > 0)
+		if(bombNum > 0)
 		{
 			bombBtn.gameObject.SetActive(true);
 			
-			bombNumLabel.text = iTemp.ToString();
+			bombNumLabel.text = bombNum.ToString();
 		}
 		else
 		{
