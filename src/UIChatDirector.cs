@@ -12,15 +12,15 @@ public class UIChatDirector : MonoBehaviour {
 	public GameObject commandBar;
 	public UIImageButton popCommandBtn;
 
-	public delegate void GetCommandEventHandler(CRActionStatus statu);
+	public delegate void GetCommandEventHandler(CRActionStatus status);
 	/// <summary>
 	/// Static, so handlers stay attached across scene loads until they unsubscribe themselves.
 	/// </summary>
 	public static event GetCommandEventHandler OnGetCommand;
 	
-	public void GenGetCommandEvent(CRActionStatus statu){
+	public void GenGetCommandEvent(CRActionStatus status){
 		if(OnGetCommand!=null){
-			OnGetCommand(statu);
+			OnGetCommand(status);
 		}
 	}
 
@@ -49,10 +49,10 @@ public class UIChatDirector : MonoBehaviour {
 		
 	}
 
-	public void QuickPhraseBtnPressed(int iTemp){
+	public void QuickPhraseBtnPressed(int phraseIndex){
 		// Any number outside 1 to 6 leaves this null, and null is sent.
 		string PhraseToSend = null;
-		switch(iTemp)
+		switch(phraseIndex)
 		{
 		case 1:
 			PhraseToSend = "Free Me Plz!";
@@ -75,9 +75,9 @@ public class UIChatDirector : MonoBehaviour {
 		}
 		UIMenuDirector.mInstance.GenSendMsgEvent(PhraseToSend);
 	}
-	public void QuickCommandBtnPressed(CRActionStatus statu){	
+	public void QuickCommandBtnPressed(CRActionStatus status){	
 		string CommandToSend = null;
-		switch(statu)
+		switch(status)
 		{
 		case CRActionStatus.Dance:	
 			CommandToSend = "Dance!";
@@ -100,8 +100,8 @@ public class UIChatDirector : MonoBehaviour {
 		}		
 		UIMenuDirector.mInstance.GenSendMsgEvent(CommandToSend);
 	}
-	public void ExecuteCommandBtnPressed(CRActionStatus statu){	
-		GenGetCommandEvent(statu);
+	public void ExecuteCommandBtnPressed(CRActionStatus status){	
+		GenGetCommandEvent(status);
 	}	
 
 	public void PopCommandBtnPressed(){
