@@ -32,13 +32,13 @@ public class WordFilter : MonoBehaviour
 		}
 	}
 	
-	public string FilterString(string str)
+	public string FilterString(string text)
 	{
-		if(string.IsNullOrEmpty(str))
+		if(string.IsNullOrEmpty(text))
 		{
-			return str;
+			return text;
 		}
-		return pattern.Replace(str, new MatchEvaluator(Stars));
+		return pattern.Replace(text, new MatchEvaluator(Stars));
 	}
 	
 	private static string Stars(Match match)
