@@ -148,12 +148,12 @@ public static class GrowthManagerKit
 	
 	public static bool UseOneSprintPotion()
 	{
-		int potionNum = GetCurSprintPotionNum();
-		if(potionNum <= 0)
+		int num = GetCurSprintPotionNum();
+		if(num <= 0)
 		{
 			return false;
 		}
-		PlayerPrefs.SetInt("SprintPotionNum", potionNum - 1);
+		PlayerPrefs.SetInt("SprintPotionNum", num - 1);
 		return true;
 	}
 	

@@ -186,7 +186,7 @@ public class UIStoreDirector : MonoBehaviour {
 	/// </summary>
 	public void SkinSetUnlockBtnPressed()
 	{
-		bool succeeded = false;
+		bool ret = false;
 		if(!gSkinItemInfo[curSkinId].mIsEnabled)
 		{
 			// Compares coins only; the coins are never taken here. This relies on EnableSkinByName
@@ -217,8 +217,8 @@ public class UIStoreDirector : MonoBehaviour {
 			}
 			else
 			{
-				succeeded = GrowthManagerKit.EnableSkinByName(skinNameList[curSkinId]);
-				if(succeeded)
+				ret = GrowthManagerKit.EnableSkinByName(skinNameList[curSkinId]);
+				if(ret)
 				{
 					// GetSkinData resets curSkinId to the equipped skin, so the browsed id is
 					// saved and restored to keep the view on the skin just unlocked. SetSkinData
@@ -235,8 +235,8 @@ public class UIStoreDirector : MonoBehaviour {
 		}	
 		else
 		{
-			succeeded = GrowthManagerKit.SetCurSettedSkin(skinNameList[curSkinId]);
-			if(succeeded)
+			ret = GrowthManagerKit.SetCurSettedSkin(skinNameList[curSkinId]);
+			if(ret)
 			{
 				// The equipped id is set before the reload so SetSkinData shows "Equipped" and
 				// disables the button.
@@ -479,15 +479,15 @@ public class UIStoreDirector : MonoBehaviour {
 	/// </summary>
 	public void LeftPackBtnPressed()
 	{
-		bool unlocked = true;
+		bool ret = true;
 		curThemeIndex--;
 		if(curThemeIndex < 0)
 		{
 			curThemeIndex = 2;
 		}
 		themeTextrue.transform.GetComponent<UITexture>().mainTexture = themeTextrueArray[curThemeIndex];
-		unlocked = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
-		if(unlocked)
+		ret = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
+		if(ret)
 		{
 			unlockThemeBtn.SetActive(false);
 		}
@@ -508,15 +508,15 @@ public class UIStoreDirector : MonoBehaviour {
 	
 	public void RightPackBtnPressed()
 	{
-		bool unlocked = true;
+		bool ret = true;
 		curThemeIndex++;
 		if(curThemeIndex > 2)
 		{
 			curThemeIndex = 0;
 		}
 		themeTextrue.transform.GetComponent<UITexture>().mainTexture = themeTextrueArray[curThemeIndex];
-		unlocked = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
-		if(unlocked)
+		ret = GrowthManagerKit.IsThemeUnlocked(themeAll[curThemeIndex]);
+		if(ret)
 		{
 			unlockThemeBtn.SetActive(false);
 		}

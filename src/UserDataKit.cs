@@ -57,11 +57,11 @@ public class UserDataKit : MonoBehaviour {
 	/// </summary>
 	public static bool SubCoins(int coins)
 	{	
-		int balance = GetCoins();
+		int Temp = GetCoins();
 		
-		if(balance >= coins)
+		if(Temp >= coins)
 		{		
-			PlayerPrefs.SetInt("GameCoins", balance - coins);
+			PlayerPrefs.SetInt("GameCoins", Temp - coins);
 			return true;
 		}	
 		else
