@@ -74,7 +74,7 @@ public class CRCharacterSkin : MonoBehaviour
 	{	
 		// Cops wait until mEDoorOpenOrClose is 1, then are handled only once.
 		if(characterChoose == false &&
-		   CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 1 &&
+		   CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Open &&
 		   pInfo.mTeam == CRTeamType.Cop)
 		{
 			// Scene 1 and 2 maps and their "_1" variants use copBodySkin[0]; scene 3 maps use

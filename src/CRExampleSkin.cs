@@ -51,7 +51,7 @@ public class CRExampleSkin : MonoBehaviour {
         // characterChoose makes the cop swap a one-time change.
         if (!characterChoose)
         {
-            if (CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 1 && CRPlayer.mInstance.m_Playertype == CRPlayerType.PlayerCop)
+            if (CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Open && CRPlayer.mInstance.m_Playertype == CRPlayerType.PlayerCop)
             {
                 handmaterial.mainTexture = copHand;
                 characterChoose = true;

@@ -141,7 +141,7 @@ public class CRGame : MonoBehaviour {
 	{
 		CRPlayer.mInstance.transform.position = CRSpwan.mInstance.GetSpawnRobberPosition();
 		CRPlayer.mInstance.setBlood (100);
-		CRPlayer.mInstance.setLiftState (CRLifeState.Live);
+		CRPlayer.mInstance.setLifeState (CRLifeState.Live);
 		CRPlayer.mInstance.lastFallTime = -1.0f;
 
 		CRExampleSkin.mInstance.characterChoose = false;

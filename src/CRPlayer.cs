@@ -584,12 +584,12 @@ public class CRPlayer : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the cop transmit button once, when mEDoorOpenOrClose first becomes 1. The flag is set
+	/// Shows the cop transmit button once, when mEDoorOpenOrClose first becomes Open. The flag is set
 	/// even for robbers, so it is never checked again.
 	/// </summary>
 	public void DisplayCopPortalButton()
 	{
-		if (m_DisplayCopPortalButton == false && CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 1)
+		if (m_DisplayCopPortalButton == false && CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Open)
 		{		
 			//SendMessageOptions.DontRequireReceiver不要求目标必须实现相应方法。
 			if(m_Playertype == CRPlayerType.PlayerCop)
@@ -621,7 +621,7 @@ public class CRPlayer : MonoBehaviour
 			}
 			string attackerId = parts[0];
 			
-			if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == 1){
+			if(CRMultiplayerManager.mInstance.mEDoorOpenOrClose == (int)DoorOpenOrClose.Open){
 				m_Blood -= damageValue;
 				audio.PlayOneShot(BeAttackedAudio);
 				m_BloodScreenEffect.enabled = true;
@@ -661,7 +661,7 @@ public class CRPlayer : MonoBehaviour
 	}
 
 	//设置生存状态
-	public void setLiftState (CRLifeState lifestate)
+	public void setLifeState (CRLifeState lifestate)
 	{
 		m_Lifestate = lifestate;
 	}
